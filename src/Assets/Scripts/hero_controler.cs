@@ -427,6 +427,7 @@ public class hero_controler : MonoBehaviour {
 	public void tupecontrol(string tupe)
 	{
 		tupe_control = tupe;
+		PlayerPrefs.SetString("tupe_control",tupe);
 		if(tupe_control == "auto") shoot_button.gameObject.SetActive(false);
 		if(tupe_control == "manual") shoot_button.gameObject.SetActive(true);
 	}

@@ -23,7 +23,7 @@ public class Fire : MonoBehaviour {
 		{
 			
 				hit.SendMessage("AddDemage",fire_demage,SendMessageOptions.DontRequireReceiver);//повреждения
-			hit.SendMessage("StartFire",SendMessageOptions.DontRequireReceiver);//вкл. системы огня на враге
+			hit.SendMessage("StartFire",fire_demage,SendMessageOptions.DontRequireReceiver);//вкл. системы огня на враге
 		}
 	}
 }

@@ -387,7 +387,7 @@ public class gamemanager : MonoBehaviour
 	
 	public void OnApplicationPause(bool state)
 	{
-		if (menu_state == "GameLevel")
+		if (game_state == "GameLevel")
 		{
 			if (state)
 			{

@@ -825,6 +825,7 @@ public class menu_map : MonoBehaviour
 			PlayerPrefs . SetInt ("Second" , need_second);
 			
 			PlayerPrefs . SetInt ("Fuel" , fuel);
+			Application . LoadLevel (lev);
 			
 		}
 		

@@ -279,14 +279,14 @@ public static class Scenes
 		mm.levelTextures = Enumerable.Range(2, 6).Select(i => Tex("level" + i)).ToArray();
 		Fill(mm, "enter_sound", Clip("enter"), "button_audio", Clip("button"));
 		Transform splash = Obj("splash", null, tag: "menu_splash").transform;
-		Gui("enter", splash, 400, 60, 200, 60);
+		Gui("enter", splash, 80, 240, 120, 60);
 		Overlay("splash_screen", splash, 0);
 		Overlay("loading", splash, 1);
 		Transform levels = Obj("levels", null, tag: "menu_levels").transform;
-		Gui("level1", levels, 400, 240, 300, 200).texture = Tex("level2");
-		Gui("arrow_left", levels, 100, 60);
-		Gui("play", levels, 400, 60);
-		Gui("arrow_right", levels, 700, 60);
+		Gui("level1", levels, 100, 300, 160, 100).texture = Tex("level2");
+		Gui("arrow_left", levels, 40, 190, 50, 50);
+		Gui("play", levels, 100, 190, 50, 50);
+		Gui("arrow_right", levels, 160, 190, 50, 50);
 
 		Transform gui = Obj("GUI", null, tag: "GUI").transform;
 		Gui("fuel", gui, 120, 440, 160, 40);
@@ -294,8 +294,8 @@ public static class Scenes
 		Gui("shop", gui, 60, 380);
 		Transform nofuel = Window("window_notfuel", gui).transform;
 		Text("time", nofuel, 400, 300);
-		Gui("full_tank", nofuel, 300, 200);
-		Gui("close_button", nofuel, 500, 200);
+		Gui("full_tank", nofuel, 300, 130);
+		Gui("close_button", nofuel, 500, 130);
 		foreach (string name in new[] { "window_nomoney", "window_nogold" })
 		{
 			Transform w = Window(name, gui).transform;

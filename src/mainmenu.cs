@@ -72,7 +72,7 @@ public class mainmenu : MonoBehaviour {
 			start.gameObject.SetActive(true);
 			levels.gameObject.SetActive(false);
 		}
-		if(menu_state == "first" && Input.GetKey(KeyCode.Escape)) Application.Quit();
+		else if(menu_state == "first" && Input.GetKey(KeyCode.Escape)) Application.Quit();
 	}
 	
 	public virtual IEnumerator EnterFade () {

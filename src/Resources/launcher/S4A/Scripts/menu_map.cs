@@ -403,7 +403,7 @@ public class menu_map : MonoBehaviour
 									shop_state = "bay_weapon";
 								}
 								
-								if (baks < temp_cost) {  
+								else if (baks < temp_cost) {  
 									prev_state = "shop";
 									no_money_window . gameObject . SetActive ( true );
 									state = "nomoney";
@@ -420,7 +420,7 @@ public class menu_map : MonoBehaviour
 									shop_state = "bay_weapon";
 								}
 								
-								if (gold < temp_cost) {  
+								else if (gold < temp_cost) {  
 									prev_state = "shop";
 									no_gold_window . gameObject . SetActive ( true );
 									state = "nogold";
@@ -490,7 +490,7 @@ public class menu_map : MonoBehaviour
 							PlayerPrefs . SetInt ("perc"+(temp_weapon_index).ToString () , have_percs [temp_weapon_index]);
 							shop_state = "percs";
 						}
-						if (gold < temp_cost) {  
+						else if (gold < temp_cost) {  
 							prev_state = "shop";
 							no_gold_window . gameObject . SetActive ( true );
 							state = "nogold";
@@ -588,7 +588,6 @@ public class menu_map : MonoBehaviour
 			foreach (Touch touch  in  Input . touches) {
 				if ( full_tank. HitTest (touch.position) ) {
 					if (gold < 2) {
-						no_fuel_window . gameObject . SetActive ( false );
 						no_gold_window . gameObject . SetActive ( true );
 						prev_state = "nofuel";
 						state = "nogold";

@@ -1,0 +1,64 @@
+// Drives the example as a player does: a fresh engine, saved PlayerPrefs, a start scene and typed commands.
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+static class Game
+{
+	static StringWriter output;
+
+	// Starts the example at the scene after saving the PlayerPrefs given as key, value pairs.
+	public static void Start(int scene, params object[] prefs)
+	{
+		Engine.Reset(1);
+		for (int i = 0; i < prefs.Length; i += 2)
+		{
+			if (prefs[i + 1] is int) PlayerPrefs.SetInt((string)prefs[i], (int)prefs[i + 1]);
+			else if (prefs[i + 1] is float) PlayerPrefs.SetFloat((string)prefs[i], (float)prefs[i + 1]);
+			else PlayerPrefs.SetString((string)prefs[i], (string)prefs[i + 1]);
+		}
+		output = new StringWriter();
+		Console.SetOut(output);
+		Program.Start(scene);
+	}
+
+	// A game level reached from the boot scene, its help read (the game paused until then) unless asked not to.
+	public static void Level(int level, bool readHelp = true, params object[] prefs)
+	{
+		Start(8, prefs);
+		Do("wait 0.1", "load " + level, "wait 0.6");
+		if (readHelp) Do("tap next_help_button");
+	}
+
+	// Runs the commands; returns what the game printed meanwhile.
+	public static string Do(params string[] commands)
+	{
+		output.GetStringBuilder().Clear();
+		foreach (string c in commands) Program.Command(c);
+		return output.ToString();
+	}
+
+	public static string Screen() { return Do("screen"); }
+
+	public static GameObject Obj(string path)
+	{
+		return Engine.objects.FirstOrDefault(g => g.activeInHierarchy && Path(g.transform).EndsWith(path) && (Path(g.transform) == path || Path(g.transform).EndsWith("/" + path)));
+	}
+
+	static string Path(Transform t) { return t.parent == null ? t.name : Path(t.parent) + "/" + t.name; }
+
+	public static T Get<T>(string path) where T : Component { return Obj(path).GetComponent<T>(); }
+
+	public static bool Active(string path) { return Obj(path) != null; }
+
+	// A screen point of a world position, as the camera tagged MainCamera sees it.
+	public static string TapAt(Vector3 world)
+	{
+		Vector3 p = GameObject.FindGameObjectWithTag("MainCamera").camera.WorldToScreenPoint(world);
+		return "tap " + (int)p.x + " " + (int)p.y;
+	}
+}

@@ -45,7 +45,7 @@ public class ManagerTests
 		Assert.Equal(50, Manager().headshots);
 		int coins = Engine.objects.Count(g => g.name == "money") - 1;
 		Assert.InRange(coins, 3, 20);
-		Assert.Single(Engine.objects.Where(g => g.name == "weapon_pickup" && g.transform.position.z == 40));
+		Assert.Single(Engine.objects, g => g.name == "weapon_pickup" && g.transform.position.z == 40);
 		Assert.Equal("0", Game.Get<GUIText>("kills/nums").text);
 	}
 

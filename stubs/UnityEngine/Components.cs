@@ -299,7 +299,7 @@ namespace UnityEngine
 
 		public void SetBool(string name, bool value) { bools[name] = value; }
 		public void SetFloat(string name, float value) { floats[name] = value; }
-		bool GetBool(string name) { bool v; return bools.TryGetValue(name, out v) && v; }
+		internal bool GetBool(string name) { bool v; return bools.TryGetValue(name, out v) && v; }
 
 		string[] Rule(int layer, int rule) { return layers[layer][rule + 1].Split('|'); }
 

@@ -449,7 +449,7 @@ public static class Scenes
 		bar.ys = 0.4f;
 		GameObject runer = Enemy<Canibal_II_Runer>("enemy_runer", some.transform, 0, 100);
 		runer.GetComponent<NavMeshAgent>().speed = 40;
-		Obj("Point_Runer", some.transform, 0, 0, 700, "Point_Runer");
+		Obj("Point_Runer", some.transform, 0, 0, 300, "Point_Runer");
 		some.AddComponent<kill_some>();
 		mission.AddComponent<Mission_Manager>();
 		foreach (Transform kind in new[] { repair, collect, waiting, going, kills.transform, some.transform })
@@ -467,7 +467,7 @@ public static class Scenes
 		trees.@object = tree;
 		trees.radius = 10;
 		trees.kolvo = 5;
-		GameObject zone = Obj("dead_zone", null, 0, 2, -45);
+		GameObject zone = Obj("dead_zone", null, -45, 2, 0);
 		Sphere(zone, 3, false);
 		zone.AddComponent<dead_zone>();
 		var blood = Obj("blood", null, 5, 0, 5);

@@ -43,9 +43,9 @@ public class ManagerTests
 		Game.Do("wait 0.1");
 		Assert.Equal(50, Manager().kills);
 		Assert.Equal(50, Manager().headshots);
-		int coins = Engine.objects.Count(g => g.name == "money") - 1;
+		int coins = Engine.objects.Count(g => g.name == "money(Clone)") - 1;
 		Assert.InRange(coins, 3, 20);
-		Assert.Single(Engine.objects, g => g.name == "weapon_pickup" && g.transform.position.z == 40);
+		Assert.Single(Engine.objects, g => g.name == "weapon_pickup(Clone)" && g.transform.position.z == 40);
 		Assert.Equal("0", Game.Get<GUIText>("kills/nums").text);
 	}
 
@@ -56,12 +56,12 @@ public class ManagerTests
 		Manager().SendMessage("IamHere", new Vector3(0, 0, 40), SendMessageOptions.RequireReceiver);
 		Manager().SendMessage("IamHere", new Vector3(0, 0, 40), SendMessageOptions.RequireReceiver);
 		Game.Do("wait 0.05");
-		Assert.True(Game.Active("double_kill"));
+		Assert.True(Game.Active("double_kill(Clone)"));
 		for (int i = 0; i < 3; i++) Manager().SendMessage("IamHere", new Vector3(0, 0, 40), SendMessageOptions.RequireReceiver);
 		Game.Do("wait 0.05");
-		Assert.True(Game.Active("multi_kill"));
+		Assert.True(Game.Active("multi_kill(Clone)"));
 		Game.Do("wait 1.2");
-		Assert.False(Game.Active("double_kill") || Game.Active("multi_kill"));
+		Assert.False(Game.Active("double_kill(Clone)") || Game.Active("multi_kill(Clone)"));
 	}
 
 	[Fact]

@@ -56,10 +56,10 @@ public class PlayerTests
 	{
 		Game.Level(2, true, "Weapon_slot_1", 0, "Weapon_slot_2", 1, "Weapon_slot_3", 99);
 		Assert.False(Game.Active("GUI/3_gun"));
-		Assert.Equal("shotgun", Weapon().name);
+		Assert.Equal("shotgun(Clone)", Weapon().name);
 		Assert.True(Hero().GetComponent<Animator>().GetBool("shootgun"));
 		Game.Do("tap 1_gun");
-		Assert.Equal("pistol", Weapon().name);
+		Assert.Equal("pistol(Clone)", Weapon().name);
 		Assert.True(Hero().GetComponent<Animator>().GetBool("gun"));
 		Assert.False(Hero().GetComponent<Animator>().GetBool("shootgun"));
 	}
@@ -127,7 +127,7 @@ public class PlayerTests
 	public void The_dead_zone_kills_without_reanimation()
 	{
 		Game.Level(2);
-		Game.Do("drag 100 300 0 -100 1.5", "wait 1.5");
+		Game.Do("drag 300 200 -100 0 1.5", "wait 1.5");
 		Assert.True(Hero().dead);
 		Assert.True(Game.Active("window_lose"));
 		Assert.False(Game.Active("window_lose/reanimate"));

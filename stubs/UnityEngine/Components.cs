@@ -199,10 +199,11 @@ namespace UnityEngine
 						if (c is NavMeshAgent) ((NavMeshAgent)c).Move();
 						if (c is Animator) ((Animator)c).Advance();
 					}
-			List<Collider> all = All();
+			// Pairs found by sweeping along x: a pair overlaps only where their x extents do.
+			List<Collider> all = All().OrderBy(c => c.transform.position.x - c.size).ToList();
 			var now = new HashSet<Tuple<Collider, Collider>>();
 			for (int i = 0; i < all.Count; i++)
-				for (int j = i + 1; j < all.Count; j++)
+				for (int j = i + 1; j < all.Count && all[j].transform.position.x - all[j].size < all[i].transform.position.x + all[i].size; j++)
 				{
 					Collider a = all[i], b = all[j];
 					if (a.transform.root == b.transform.root || ignored.Contains(Tuple.Create(a, b))) continue;
@@ -237,7 +238,8 @@ namespace UnityEngine
 		}
 	}
 
-	// Moves its transform straight toward the destination at its speed while not halted.
+	// Moves its transform straight toward the destination at its speed while not halted; a new destination
+	// sets it going again, as in Unity 4.
 	public class NavMeshAgent : Component
 	{
 		public float speed = 10;
@@ -246,7 +248,7 @@ namespace UnityEngine
 		Vector3 target;
 
 		public Vector3 destination { get { return hasDestination ? target : transform.position; } }
-		public void SetDestination(Vector3 position) { target = position; hasDestination = true; }
+		public void SetDestination(Vector3 position) { target = position; hasDestination = true; halted = false; }
 		public void Stop(bool stopUpdates) { halted = stopUpdates; }
 
 		internal void Move()

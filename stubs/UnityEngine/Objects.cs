@@ -32,6 +32,7 @@ namespace UnityEngine
 			GameObject copy = source.Copy(null, map);
 			foreach (Object o in map.Values) if (o is Component) Remap((Component)o, map);
 			copy.active = true;
+			copy.name += "(Clone)";
 			copy.transform.localPosition = position;
 			copy.transform.localRotation = rotation;
 			Engine.AwakeTree(copy);

@@ -21,7 +21,7 @@ namespace UnityEngine
 
 	public class LineRenderer : Renderer
 	{
-		readonly List<Vector3> points = new List<Vector3>();
+		internal readonly List<Vector3> points = new List<Vector3>();
 		public void SetPosition(int index, Vector3 position)
 		{
 			while (points.Count <= index) points.Add(Vector3.zero);

@@ -433,12 +433,12 @@ public static class Scenes
 		Transform repair = Obj("repair", mission.transform).transform, collect = Obj("collect", mission.transform).transform;
 		Transform waiting = Obj("waiting", mission.transform).transform, going = Obj("going", mission.transform).transform;
 		Text("nums", collect, 700, 380);
-		MissionObject("machine", repair, -10);
-		MissionObject("generator", repair, -20);
-		for (int i = 1; i <= 3; i++) MissionObject("box", collect, -6 * i - 4);
-		MissionObject("car", waiting, -10);
-		MissionObject("point", going, -10);
+		MissionObject("machine", repair, -20);
+		MissionObject("generator", repair, -30);
+		for (int i = 1; i <= 3; i++) MissionObject("box", collect, -6 * i - 14);
+		MissionObject("car", waiting, -20);
 		MissionObject("point", going, -20);
+		MissionObject("point", going, -30);
 		GameObject kills = Obj("kills", mission.transform, tag: "killsmanager");
 		Text("nums", kills.transform, 700, 380);
 		kills.AddComponent<kills_manager>();

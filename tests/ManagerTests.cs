@@ -50,9 +50,9 @@ public class ManagerTests
 	}
 
 	[Fact]
-	public void Enemies_dying_together_raise_double_and_multi_kill_popups()
+	public void Enemies_dying_together_raise_double_and_multi_kill_popups_in_any_mission()
 	{
-		Game.Level(2);
+		Game.Level(3);
 		Manager().SendMessage("IamHere", new Vector3(0, 0, 40), SendMessageOptions.RequireReceiver);
 		Manager().SendMessage("IamHere", new Vector3(0, 0, 40), SendMessageOptions.RequireReceiver);
 		Game.Do("wait 0.05");

@@ -13,7 +13,7 @@ public class MissionTests
 		Game.Level(3, false);
 		Assert.Equal("help_collect", Game.Get<GUITexture>("window_help/window").texture.name);
 		Assert.Equal("3", Game.Get<GUIText>("collect/nums").text);
-		Game.Do("tap next_help_button", "drag 100 300 0 -100 0.3");
+		Game.Do("tap next_help_button", "drag 100 300 0 -100 0.7");
 		Assert.Equal("2", Game.Get<GUIText>("collect/nums").text);
 		Game.Do(WalkBack, "wait 1");
 		Assert.Equal("0", Game.Get<GUIText>("collect/nums").text);
@@ -40,7 +40,7 @@ public class MissionTests
 		Game.Do("wait 8");
 		Assert.Equal(0.24f * Game.Get<kill_some>("kill_some").dist * 0.1f, Game.Get<GUICorrection_for_bars>("kill_some/bar").xs, 3);
 		Assert.InRange(Game.Get<kill_some>("kill_some").dist, 55, 60);
-		Game.Do("drag 100 300 0 -100 8", "wait 1.5");
+		Game.Do("drag 100 300 0 -100 9", "wait 1.5");
 		Assert.True(Game.Active("window_lose"));
 		Assert.False(Game.Active("window_lose/reanimate"));
 	}

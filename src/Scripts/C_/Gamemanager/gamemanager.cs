@@ -273,7 +273,7 @@ public class gamemanager : MonoBehaviour
 		headshottempobject.SendMessage("NewSize", new Vector4(pos.x, pos.y + 8, pos.z, distToPlayer), SendMessageOptions.DontRequireReceiver);
 		headshots++;
 		kills++;
-		kills_manager.SendMessage("kill", SendMessageOptions.DontRequireReceiver);
+		if (kills_manager != null) kills_manager.SendMessage("kill", SendMessageOptions.DontRequireReceiver);
 		yield return new WaitForSeconds(0.01f);
 		if (yes_more_kils && temp_kills == 2)
 		{
@@ -310,7 +310,7 @@ public class gamemanager : MonoBehaviour
 		}
 		temp_kills++;
 		kills++;
-		kills_manager.SendMessage("kill", SendMessageOptions.DontRequireReceiver);
+		if (kills_manager != null) kills_manager.SendMessage("kill", SendMessageOptions.DontRequireReceiver);
 		yield return new WaitForSeconds(0.01f);
 		if (yes_more_kils && temp_kills == 2)
 		{

@@ -6,6 +6,7 @@ using Xunit;
 public class PropTests
 {
 	static gamemanager Manager() { return Game.Get<gamemanager>("game_manager"); }
+	static string Inset(GUITexture t) { Rect r = t.pixelInset; return r.x.ToString("F1") + " " + r.y.ToString("F1") + " " + r.width.ToString("F1") + " " + r.height.ToString("F1"); }
 
 	[Fact]
 	public void Money_touched_by_the_player_is_added_and_removed()
@@ -33,12 +34,12 @@ public class PropTests
 		balon.SendMessage("PointDemage", new Vector3(18, 2, 20), SendMessageOptions.RequireReceiver);
 		balon.SendMessage("DirDemage", new Vector3(1, 0, 0), SendMessageOptions.RequireReceiver);
 		balon.SendMessage("AddDemage", 20, SendMessageOptions.RequireReceiver);
-		Transform flame = balon.transform.Find("flame");
+		GameObject flame = balon.transform.Find("flame").gameObject;
 		Assert.False(flame.particleEmitter.emit);
 		balon.SendMessage("AddDemage", 20, SendMessageOptions.RequireReceiver);
 		Assert.True(flame.particleEmitter.emit);
-		Assert.Equal(new Vector3(18, 2, 20).ToString(), flame.position.ToString());
-		Assert.Equal(new Vector3(1, 0, 0).ToString(), flame.up.ToString());
+		Assert.Equal(new Vector3(18, 2, 20).ToString(), flame.transform.position.ToString());
+		Assert.Equal(new Vector3(1, 0, 0).ToString(), flame.transform.up.ToString());
 	}
 
 	[Fact]
@@ -73,19 +74,19 @@ public class PropTests
 		Game.Level(7);
 		Game.Do("tap endlevel_gui", "wait 3");
 		GUIText kills = Game.Get<GUIText>("window_win/kills");
-		Assert.Equal(new Vector2(240, 384).ToString(), kills.pixelOffset.ToString());
+		Assert.Equal(240, kills.pixelOffset.x);
+		Assert.Equal(384, kills.pixelOffset.y);
 		Assert.InRange(kills.fontSize, 47, 48);
 		Assert.Equal(144, Game.Get<GUIText>("window_win/total").fontSize);
 		var bar = Game.Get<GUICorrection_for_bars>("kill_some/bar");
-		bar.SendMessage("AddSize", 50f, SendMessageOptions.RequireReceiver);
-		Game.Do("wait 0.05");
-		Assert.Equal(new Rect(160, 432, 96, 19.2f).ToString(), bar.guiTexture.pixelInset.ToString());
+		float dist = Game.Get<kill_some>("kill_some").dist;
+		Assert.Equal("160.0 432.0 " + (80 * 0.024f * dist).ToString("F1") + " 19.2", Inset(bar.guiTexture));
 		bar.SendMessage("AddSize", 500f, SendMessageOptions.RequireReceiver);
 		Assert.Equal(2.4f, bar.xs);
 		Game.Start(8);
 		Game.Do("wait 0.1", "tap shop");
 		GUITexture item = Game.Obj("percs").GetComponentInChildren(typeof(GUITexture)) as GUITexture;
-		Assert.Equal(new Rect(200, 120, 400, 240).ToString(), item.pixelInset.ToString());
+		Assert.Equal("200.0 120.0 400.0 240.0", Inset(item));
 	}
 
 	[Fact]

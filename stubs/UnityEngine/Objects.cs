@@ -73,7 +73,6 @@ namespace UnityEngine
 		}
 
 		public GameObject gameObject { get { return this; } }
-		public bool activeSelf { get { return active; } }
 		public bool activeInHierarchy { get { return active && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 
 		public void SetActive(bool value)
@@ -127,8 +126,6 @@ namespace UnityEngine
 
 		public GUITexture guiTexture { get { return GetComponent<GUITexture>(); } }
 		public GUIText guiText { get { return GetComponent<GUIText>(); } }
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
@@ -195,14 +192,13 @@ namespace UnityEngine
 		public Component GetComponentInChildren(Type type) { return gameObject.GetComponentInChildren(type); }
 		public T[] GetComponentsInChildren<T>() where T : Component { return gameObject.GetComponentsInChildren<T>(); }
 
-		public GUITexture guiTexture { get { return gameObject.guiTexture; } }
-		public GUIText guiText { get { return gameObject.guiText; } }
-		public AudioSource audio { get { return gameObject.audio; } }
-		public Rigidbody rigidbody { get { return gameObject.rigidbody; } }
-		public Collider collider { get { return gameObject.collider; } }
-		public Renderer renderer { get { return gameObject.renderer; } }
-		public Camera camera { get { return gameObject.camera; } }
-		public ParticleEmitter particleEmitter { get { return gameObject.particleEmitter; } }
+		public GUITexture guiTexture { get { return GetComponent<GUITexture>(); } }
+		public GUIText guiText { get { return GetComponent<GUIText>(); } }
+		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
+		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
+		public Collider collider { get { return GetComponent<Collider>(); } }
+		public Renderer renderer { get { return GetComponent<Renderer>(); } }
+		public Camera camera { get { return GetComponent<Camera>(); } }
 
 		public void SendMessage(string method, object value, SendMessageOptions options) { gameObject.SendMessage(method, value, options); }
 		public void SendMessage(string method, SendMessageOptions options) { gameObject.SendMessage(method, options); }
@@ -214,7 +210,7 @@ namespace UnityEngine
 		internal Transform parentTransform;
 		internal readonly List<Transform> children = new List<Transform>();
 		public Vector3 localPosition;
-		public Quaternion localRotation = Quaternion.identity;
+		internal Quaternion localRotation = Quaternion.identity;
 		public Vector3 localScale = new Vector3(1, 1, 1);
 
 		public Transform parent
@@ -292,7 +288,7 @@ namespace UnityEngine
 
 	public static class Debug
 	{
-		public static void Log(object message) { Console.WriteLine(message == null ? "Null" : message.ToString()); }
+		internal static void Log(object message) { Console.WriteLine(message == null ? "Null" : message.ToString()); }
 		internal static void LogError(object message) { Console.WriteLine("Error: " + message); }
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
 	}

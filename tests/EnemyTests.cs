@@ -2,25 +2,12 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Game;
 
 public class EnemyTests
 {
-	static hero_controler Hero() { return Game.Get<hero_controler>("Player"); }
-	static gamemanager Manager() { return Game.Get<gamemanager>("game_manager"); }
 	static float ToPlayer(Component c) { return Vector3.Distance(c.transform.position, Hero().transform.position); }
 	static bool Hurt() { return Hero().sheeld_ind < 100 || Hero().health < 100; }
-
-	// A copy of a prefab, placed as the spawner places it.
-	static GameObject Spawn(string prefab, float x, float z)
-	{
-		GameObject original = Engine.objects.First(g => g.name == prefab && g.transform.parent != null && g.transform.parent.name == "prefabs");
-		return Object.Instantiate(original, new Vector3(x, 0, z), Quaternion.identity) as GameObject;
-	}
-
-	static T Prefab<T>(string name) where T : Component
-	{
-		return Engine.objects.First(g => g.name == name && g.transform.parent != null && g.transform.parent.name == "prefabs").GetComponent<T>();
-	}
 
 	static void Send(GameObject g, string message, object value) { g.SendMessage(message, value, SendMessageOptions.RequireReceiver); }
 

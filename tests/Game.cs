@@ -3,6 +3,7 @@ using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using Object = UnityEngine.Object;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -46,7 +47,21 @@ static class Game
 
 	public static GameObject Obj(string path)
 	{
-		return Engine.objects.FirstOrDefault(g => g.activeInHierarchy && Path(g.transform).EndsWith(path) && (Path(g.transform) == path || Path(g.transform).EndsWith("/" + path)));
+		return Engine.objects.FirstOrDefault(g => g.activeInHierarchy && (Path(g.transform) == path || Path(g.transform).EndsWith("/" + path)));
+	}
+
+	public static gamemanager Manager() { return Get<gamemanager>("game_manager"); }
+	public static hero_controler Hero() { return Get<hero_controler>("Player"); }
+
+	public static T Prefab<T>(string name) where T : Component
+	{
+		return Engine.objects.First(g => g.name == name && g.transform.parent != null && g.transform.parent.name == "prefabs").GetComponent<T>();
+	}
+
+	// A copy of a prefab, placed as the spawner places it.
+	public static GameObject Spawn(string prefab, float x, float z)
+	{
+		return Object.Instantiate(Prefab<Transform>(prefab).gameObject, new Vector3(x, 0, z), Quaternion.identity) as GameObject;
 	}
 
 	static string Path(Transform t) { return t.parent == null ? t.name : Path(t.parent) + "/" + t.name; }

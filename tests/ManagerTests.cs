@@ -2,11 +2,10 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Game;
 
 public class ManagerTests
 {
-	static gamemanager Manager() { return Game.Get<gamemanager>("game_manager"); }
-	static hero_controler Hero() { return Game.Get<hero_controler>("Player"); }
 	static void Send(string path, string message, object value) { Game.Obj(path).SendMessage(message, value, SendMessageOptions.DontRequireReceiver); }
 
 	[Fact]

@@ -1,10 +1,10 @@
 // Jobs 23-26: the mission manager and its missions.
 using UnityEngine;
 using Xunit;
+using static Game;
 
 public class MissionTests
 {
-	static gamemanager Manager() { return Game.Get<gamemanager>("game_manager"); }
 	const string WalkBack = "drag 100 300 0 -100 1.5";
 
 	[Fact]

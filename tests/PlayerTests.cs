@@ -2,10 +2,10 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Game;
 
 public class PlayerTests
 {
-	static hero_controler Hero() { return Game.Get<hero_controler>("Player"); }
 	static weapon Weapon() { return Game.Obj("Player/weapon_position").GetComponentInChildren(typeof(weapon)) as weapon; }
 	static void Hit(float demage) { Game.Obj("Player").SendMessage("AddDemage", demage, SendMessageOptions.RequireReceiver); }
 	static int Enemies() { return GameObject.FindGameObjectsWithTag("enemy_man").Count(e => e.GetComponent<Animator>() != null); }

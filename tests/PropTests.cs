@@ -2,10 +2,10 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Game;
 
 public class PropTests
 {
-	static gamemanager Manager() { return Game.Get<gamemanager>("game_manager"); }
 	static string Inset(GUITexture t) { Rect r = t.pixelInset; return r.x.ToString("F1") + " " + r.y.ToString("F1") + " " + r.width.ToString("F1") + " " + r.height.ToString("F1"); }
 
 	[Fact]
@@ -59,7 +59,7 @@ public class PropTests
 	{
 		Game.Level(2);
 		GameObject balon = Game.Obj("gas_balon");
-		GameObject enemy = Object.Instantiate(Engine.objects.First(g => g.name == "Canibal_II" && g.transform.parent != null), new Vector3(18, 0, 30), Quaternion.identity) as GameObject;
+		GameObject enemy = Spawn("Canibal_II", 18, 30);
 		balon.SendMessage("PointDemage", new Vector3(18, 2, 20), SendMessageOptions.RequireReceiver);
 		balon.SendMessage("DirDemage", new Vector3(1, 0, 0), SendMessageOptions.RequireReceiver);
 		balon.SendMessage("AddDemage", 40, SendMessageOptions.RequireReceiver);
@@ -138,7 +138,7 @@ public class PropTests
 	public void Camera_trigger_tells_when_it_touches_and_leaves_something()
 	{
 		Game.Level(2);
-		GameObject enemy = Object.Instantiate(Engine.objects.First(g => g.name == "Canibal_II" && g.transform.parent != null), new Vector3(0, 0, -12), Quaternion.identity) as GameObject;
+		GameObject enemy = Spawn("Canibal_II", 0, -12);
 		Assert.Contains("Collicion Camera stay", Game.Do("wait 0.05"));
 		Object.Destroy(enemy);
 		Assert.Contains("Collicion Camera exit", Game.Do("wait 0.05"));

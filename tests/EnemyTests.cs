@@ -19,7 +19,7 @@ public class EnemyTests
 		Game.Do("wait 9");
 		Assert.InRange(ToPlayer(c), 10, 16);
 		Assert.True(Hurt());
-		Game.Do("hold shoot_button 1");
+		Assert.Contains("777777777", Game.Do("hold shoot_button 1"));
 		Assert.True(c.dead);
 		Assert.Equal(1, Manager().kills);
 		Assert.All(c.ragdoll_colliders, r => Assert.False(r.isKinematic));

@@ -197,6 +197,10 @@ public class MenuTests
 		Assert.Equal(990, Map().gold);
 		Assert.Equal(1, PlayerPrefs.GetInt("perc0"));
 		Assert.Equal("1", Map().percs_sum[0].text);
+		Game.Do("tap money_button");
+		Assert.True(Game.Active("window_shop/money") && !Game.Active("window_shop/percs"));
+		Game.Do("tap map_button");
+		Assert.False(Game.Active("window_shop"));
 	}
 
 	[Fact]

@@ -189,7 +189,8 @@ namespace UnityEngine
 			return false;
 		}
 
-		// The physics step: agents and animators advance, overlaps send trigger and collision messages, emitters report hits.
+		// The physics step: agents and animators advance, overlaps send trigger and collision messages (the parts of one
+		// root object are one body and do not touch each other), emitters report hits.
 		internal static void Step()
 		{
 			foreach (GameObject g in Engine.objects.ToArray())

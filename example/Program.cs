@@ -23,7 +23,10 @@ public static class Program
 		frameTime = 1 / 60f;
 		Engine.sceneNames = Scenes.names;
 		Engine.buildScene = Scenes.Build;
-		Engine.LoadScene(scene);
+		// A later scene is reached as the game reaches it: through the boot scene and the menu.
+		Engine.LoadScene(scene == 0 ? 0 : 8);
+		if (scene != 0 && scene != 8) Frame();
+		if (scene > 1 && scene < 8) Command("load " + scene);
 	}
 
 	// One command; false once the run should end.

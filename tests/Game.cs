@@ -30,8 +30,8 @@ static class Game
 	// A game level reached from the boot scene, its help read (the game paused until then) unless asked not to.
 	public static void Level(int level, bool readHelp = true, params object[] prefs)
 	{
-		Start(8, prefs);
-		Do("wait 0.1", "load " + level, "wait 0.6");
+		Start(level, prefs);
+		Do("wait 0.6");
 		if (readHelp) Do("tap next_help_button");
 	}
 

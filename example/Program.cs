@@ -1,4 +1,5 @@
-// The host: builds the scenes (Scenes.cs), feeds touches and keys from typed commands and runs the frames.
+// Stand-in for Unity as the host program: builds the scenes (Scenes.cs), feeds touches and keys from typed
+// commands and runs the frames.
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -1,4 +1,4 @@
-// The scene table, written as plain data: every object, tag, child, public field and array that the
+// Stand-in for the game's Unity scenes and prefabs: the scene table, written as plain data: every object, tag, child, public field and array that the
 // scripts of each scene look up. Art and sound are placeholders named after their role.
 using System.Linq;
 using UnityEngine;

@@ -37,7 +37,7 @@ namespace UnityEngine
 			public bool stopped;
 		}
 
-		// A fresh start: no objects, time 0, empty PlayerPrefs, a seeded random sequence.
+		// A fresh start: no objects, time 0, PlayerPrefs only as saved in their file, a seeded random sequence.
 		public static void Reset(int seed)
 		{
 			objects.Clear(); destroyQueue.Clear(); routines.Clear();

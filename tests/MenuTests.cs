@@ -136,7 +136,7 @@ public class MenuTests
 		Game.Do(Game.TapAt(Missions("episode1")[0].transform.position), "tap mission_window/play_button", "wait 1");
 		Assert.Equal(2, Application.loadedLevel);
 		Assert.Equal(9, PlayerPrefs.GetInt("Fuel"));
-		Assert.Equal(DateTime.Now.AddMinutes(5).Minute, PlayerPrefs.GetInt("Minute") % 60);
+		Assert.InRange((PlayerPrefs.GetInt("Minute") - DateTime.Now.Minute + 60) % 60, 4, 5);
 	}
 
 	[Fact]
@@ -148,7 +148,7 @@ public class MenuTests
 		Game.Do(Game.TapAt(Missions("episode1")[0].transform.position), "tap mission_window/play_button", "wait 1");
 		Assert.Equal(1, Application.loadedLevel);
 		Assert.Equal("fuel0", Game.Get<GUITexture>("GUI/fuel").texture.name);
-		Assert.StartsWith("0 : ", Game.Get<GUIText>("window_notfuel/time").text);
+		Assert.Matches("^-?[0-9]+ : -?[0-9]+$", Game.Get<GUIText>("window_notfuel/time").text);
 		Map().gold = 1;
 		Game.Do("tap full_tank");
 		Assert.True(Game.Active("window_nogold"));

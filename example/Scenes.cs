@@ -255,7 +255,10 @@ public static class Scenes
 		gm.tupe_control_ray_off = Tex("auto_off");
 		gm.tupe_control_button_on = Tex("manual_on");
 		gm.tupe_control_button_off = Tex("manual_off");
-		Fill(gm, "weapon_pickup_sound", Clip("weapon_pickup"), "money_pickup_sound", Clip("money_pickup"), "pause_audio", Clip("pause"), "button_audio", Clip("button"));
+		gm.weapon_pickup_sound = Clip("weapon_pickup");
+		gm.money_pickup_sound = Clip("money_pickup");
+		gm.pause_audio = Clip("pause");
+		gm.button_audio = Clip("button");
 	}
 
 	// Scene 0: the device check over a background, with its fade, quit and yes.
@@ -277,7 +280,8 @@ public static class Scenes
 		menu.AddComponent<AudioSource>();
 		var mm = menu.AddComponent<mainmenu>();
 		mm.levelTextures = Enumerable.Range(2, 6).Select(i => Tex("level" + i)).ToArray();
-		Fill(mm, "enter_sound", Clip("enter"), "button_audio", Clip("button"));
+		mm.enter_sound = Clip("enter");
+		mm.button_audio = Clip("button");
 		Transform splash = Obj("splash", null, tag: "menu_splash").transform;
 		Gui("enter", splash, 80, 240, 120, 60);
 		Overlay("splash_screen", splash, 0);

@@ -25,9 +25,11 @@ public class MissionTests
 	public void Kills_mission_counts_down_the_kills_still_needed_and_wins_at_none()
 	{
 		Game.Level(2);
-		Game.Do("hold shoot_button 1.5");
-		Assert.Equal("9", Game.Get<GUIText>("kills/nums").text);
+		Assert.Equal("10", Game.Get<GUIText>("kills/nums").text);
 		for (int i = 0; i < 9; i++) Manager().SendMessage("IamHere", Vector3.zero, SendMessageOptions.RequireReceiver);
+		Assert.Equal("1", Game.Get<GUIText>("kills/nums").text);
+		Assert.False(Game.Active("window_win"));
+		Manager().SendMessage("IamHere", Vector3.zero, SendMessageOptions.RequireReceiver);
 		Game.Do("wait 1.1");
 		Assert.Equal("0", Game.Get<GUIText>("kills/nums").text);
 		Assert.True(Game.Active("window_win"));

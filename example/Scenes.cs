@@ -250,7 +250,7 @@ public static class Scenes
 		gm.weapon_yes = true;
 		gm.weapon_equpe = new GameObject[3];
 		gm.money_pref = money;
-		gm.perks_kill_all = gm.perks_max_demage = gm.perks_end_level = gm.percs_god_mode = gm.perks_inf_bulets = gm.sheelds = 1;
+		gm.sheelds = 1;
 		gm.tupe_control_ray_on = Tex("auto_on");
 		gm.tupe_control_ray_off = Tex("auto_off");
 		gm.tupe_control_button_on = Tex("manual_on");
@@ -326,6 +326,9 @@ public static class Scenes
 
 		GUITexture mission_window = Gui("mission_window", null, 400, 240, 600, 360);
 		mission_window.tag = "mission_window";
+		var sized = mission_window.gameObject.AddComponent<GUICorrection_sized>();
+		sized.xs = sized.ys = 7.5f;
+		sized.center = true;
 		Gui("screen", mission_window.transform, 400, 260, 300, 200);
 		Gui("screen_closed", mission_window.transform, 400, 260, 300, 200, false);
 		Gui("play_button", mission_window.transform, 650, 90);

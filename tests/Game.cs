@@ -2,6 +2,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Object = UnityEngine.Object;
 using Xunit;
@@ -51,6 +52,9 @@ static class Game
 	}
 
 	public static gamemanager Manager() { return Get<gamemanager>("game_manager"); }
+
+	// Defibrillators as a paid purchase would leave them (the test's own call: the purchase itself stays unpaid).
+	public static void Reanimators(int count) { typeof(gamemanager).GetField("reanimators", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Manager(), count); }
 	public static hero_controler Hero() { return Get<hero_controler>("Player"); }
 
 	public static T Prefab<T>(string name) where T : Component

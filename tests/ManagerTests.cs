@@ -11,7 +11,7 @@ public class ManagerTests
 	[Fact]
 	public void A_level_starts_with_slots_perks_and_sensitivity_paused_behind_its_help()
 	{
-		Game.Level(3, false, "Weapon_slot_2", 1, "sec", 0.3f);
+		Game.Level(3, false, "Weapon_slot_2", 1, "sec", 0.3f, "perc0", 1, "perc2", 1, "perc3", 1);
 		Assert.Equal("help_collect", Game.Get<GUITexture>("window_help/window").texture.name);
 		Assert.True(Game.Active("pause_button"));
 		Assert.True(Hero().pause);
@@ -64,20 +64,26 @@ public class ManagerTests
 	}
 
 	[Fact]
-	public void Win_window_animates_its_lines_and_replays_or_continues()
+	public void Win_window_animates_this_levels_lines_on_every_win_and_replays_or_continues()
 	{
-		Game.Level(4);
-		Game.Do("tap endlevel_gui", "wait 1.1");
+		Game.Level(4, true, "perc2", 2);
+		Game.Do("hold shoot_button 1.5", "wait 0.5", "tap endlevel_gui", "wait 1.1");
 		Assert.True(Hero().pause);
-		Assert.Equal("TOTAL                                     100", Game.Get<GUIText>("window_win/total").text);
+		Assert.Equal("KILLS                                       1", Game.Get<GUIText>("window_win/kills").text);
 		Game.Do("wait 4.5");
 		Assert.All(Game.Obj("window_win").GetComponentsInChildren<GUIText>(), t => Assert.True(t.color.a > 0.99f));
-		Game.Do("tap window_win/continue", "wait 0.5");
-		Assert.Equal(1, Application.loadedLevel);
-		Game.Level(4);
-		Game.Do("tap endlevel_gui", "wait 1.1", "tap window_win/replay", "wait 0.5");
+		Game.Do("tap window_win/replay", "wait 0.6");
 		Assert.Equal(4, Application.loadedLevel);
 		Assert.True(Game.Active("window_help"));
+		Game.Do("tap next_help_button", "tap endlevel_gui", "wait 1.05");
+		GUIText kills = Game.Get<GUIText>("window_win/kills");
+		Assert.Equal("KILLS                                       0", kills.text);
+		Assert.Equal("TOTAL                                     100", Game.Get<GUIText>("window_win/total").text);
+		Assert.InRange(kills.color.a, 0, 0.5f);
+		Game.Do("wait 4.5");
+		Assert.All(Game.Obj("window_win").GetComponentsInChildren<GUIText>(), t => Assert.True(t.color.a > 0.99f && t.fontSize >= 47));
+		Game.Do("tap window_win/continue", "wait 0.5");
+		Assert.Equal(1, Application.loadedLevel);
 	}
 
 	[Fact]
@@ -98,6 +104,14 @@ public class ManagerTests
 		Game.Do("tap window_lose/replay", "wait 0.5");
 		Assert.Equal(4, Application.loadedLevel);
 		Assert.False(Hero().dead);
+		Game.Do("tap next_help_button");
+		Send("Player", "AddDemage", 300);
+		Game.Do("wait 1.5");
+		Game.Reanimators(1);
+		Game.Do("tap reanimate", "wait 0.6");
+		Assert.False(Game.Active("window_lose"));
+		Assert.Equal("game", Manager().menu_state);
+		Assert.False(Hero().pause || Hero().dead || Game.Get<enemy_instantiater>("instantiater").pause);
 	}
 
 	[Fact]
@@ -124,13 +138,19 @@ public class ManagerTests
 	}
 
 	[Fact]
-	public void The_app_going_to_the_background_pauses_a_level_and_the_shooting_mode_is_kept()
+	public void The_app_going_to_the_background_pauses_where_the_pause_button_would_and_the_shooting_mode_is_kept()
 	{
 		Game.Level(2);
 		Game.Do("tap pause_button", "tap auto_shot", "tap window_pause/replay", "wait 0.6");
 		Assert.False(Game.Active("shoot_button"));
+		Game.Do("pause", "resume");
+		Assert.False(Game.Active("window_pause"));
 		Game.Do("tap next_help_button", "pause");
 		Assert.True(Game.Active("window_pause"));
 		Assert.True(Hero().pause);
+		Game.Level(2, true, "tupe_control", "auto");
+		Game.Do("tap pause_button");
+		Assert.Equal("auto_on", Game.Get<GUITexture>("auto_shot").texture.name);
+		Assert.Equal("manual_off", Game.Get<GUITexture>("manual_shot").texture.name);
 	}
 }

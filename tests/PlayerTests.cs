@@ -67,10 +67,7 @@ public class PlayerTests
 	[Fact]
 	public void Perks_boost_the_weapon_guard_the_player_and_kill_all_around()
 	{
-		Game.Start(8);
-		Game.Do("wait 0.1");
-		Game.Get<gamemanager>("game_manager").perks_kill_all = 2;
-		Game.Do("load 2", "wait 0.6", "tap next_help_button");
+		Game.Level(2, true, "perc0", 2, "perc1", 1, "perc3", 1, "perc4", 1);
 		Assert.True(Game.Active("sheeld_bar"));
 		Game.Do("tap maxpower_gui", "tap infbullets_gui", "tap god_gui");
 		Assert.False(Game.Active("maxpower_gui") || Game.Active("infbullets_gui") || Game.Active("god_gui"));
@@ -85,7 +82,8 @@ public class PlayerTests
 		Assert.False(Game.Active("killall_gui"));
 		Game.Do("wait 2");
 		Assert.True(Game.Active("killall_gui"));
-		Assert.Equal(1, Game.Get<gamemanager>("game_manager").perks_kill_all);
+		Assert.Equal(1, PlayerPrefs.GetInt("perc0"));
+		Assert.Equal(0, PlayerPrefs.GetInt("perc1"));
 	}
 
 	[Fact]
@@ -93,8 +91,7 @@ public class PlayerTests
 	{
 		Game.Start(8);
 		Game.Do("wait 0.1");
-		var gm = Game.Get<gamemanager>("game_manager");
-		gm.perks_kill_all = gm.perks_max_demage = gm.perks_end_level = gm.percs_god_mode = gm.perks_inf_bulets = gm.sheelds = 0;
+		Game.Get<gamemanager>("game_manager").sheelds = 0;
 		Game.Do("load 2", "wait 0.6", "tap next_help_button");
 		Assert.DoesNotContain("_gui", Game.Screen());
 		Assert.False(Game.Active("sheeld_bar"));
@@ -116,10 +113,11 @@ public class PlayerTests
 		Hit(60);
 		Game.Do("wait 1.5");
 		Assert.True(Game.Active("window_lose/reanimate"));
-		Game.Obj("Player").SendMessage("UnDead", SendMessageOptions.RequireReceiver);
-		Game.Do("wait 0.6");
+		Game.Reanimators(1);
+		Game.Do("tap reanimate", "wait 0.6");
 		Assert.Equal(0, Enemies());
 		Assert.Equal(100, Hero().health);
+		Assert.Equal(0f, Game.Obj("health_bar").renderer.material.properties["_Cutoff"]);
 		Assert.False(Hero().dead);
 	}
 
@@ -131,5 +129,9 @@ public class PlayerTests
 		Assert.True(Hero().dead);
 		Assert.True(Game.Active("window_lose"));
 		Assert.False(Game.Active("window_lose/reanimate"));
+		Game.Do("tap window_lose/replay", "wait 0.6", "tap next_help_button");
+		Hit(300);
+		Game.Do("wait 1.5");
+		Assert.True(Game.Active("window_lose/reanimate"));
 	}
 }

@@ -24,6 +24,7 @@ public class PropTests
 		Assert.True(Game.Active("weapon_pickup(Clone)"));
 		Game.Do("drag 100 200 100 0 0.3", "wait 0.1");
 		Assert.False(Game.Active("weapon_pickup(Clone)"));
+		Assert.Equal("weapon_pickup", Manager().audio.lastOneShot.name);
 	}
 
 	[Fact]
@@ -71,7 +72,7 @@ public class PropTests
 	[Fact]
 	public void Gui_is_fitted_to_the_screen_and_bars_grow_to_their_limit()
 	{
-		Game.Level(7);
+		Game.Level(7, true, "perc2", 1);
 		Game.Do("tap endlevel_gui", "wait 3");
 		GUIText kills = Game.Get<GUIText>("window_win/kills");
 		Assert.Equal(240, kills.pixelOffset.x);
@@ -84,7 +85,12 @@ public class PropTests
 		bar.SendMessage("AddSize", 500f, SendMessageOptions.RequireReceiver);
 		Assert.Equal(2.4f, bar.xs);
 		Game.Start(8);
-		Game.Do("wait 0.1", "tap shop");
+		Game.Do("wait 1");
+		Transform mission = Game.Obj("episode1/mission").transform;
+		Game.Do(Game.TapAt(mission.position));
+		Assert.Equal(mission.position.ToString(), Game.Get<GUICorrection_sized>("mission_window").WorldPos.ToString());
+		Assert.Equal("-300.0 -180.0 600.0 360.0", Inset(Game.Get<GUITexture>("mission_window")));
+		Game.Do("tap mission_window/close_button", "tap shop");
 		GUITexture item = Game.Obj("percs").GetComponentInChildren(typeof(GUITexture)) as GUITexture;
 		Assert.Equal("200.0 120.0 400.0 240.0", Inset(item));
 	}
@@ -116,7 +122,8 @@ public class PropTests
 	{
 		Game.Level(2);
 		GUITexture cross = Game.Get<GUITexture>("cross_hit"), hirt = Game.Get<GUITexture>("hirt_effect");
-		cross.color = new Color(1, 1, 1, 1);
+		Game.Do("hold shoot_button 0.05");
+		Assert.Equal(1, cross.color.a);
 		hirt.color = new Color(1, 1, 1, 0.3f);
 		Transform sky = Game.Obj("sky").transform;
 		sky.position = new Vector3(5, 5, 5);
@@ -132,6 +139,10 @@ public class PropTests
 		Assert.True(Game.Active("smoke"));
 		Game.Do("wait 1");
 		Assert.False(Game.Active("smoke"));
+		Game.Obj("Canibal_II").transform.position = new Vector3(100, 0, 40);
+		Game.Obj("wall").transform.position = new Vector3(0, 4, 40);
+		Game.Do("wait 0.05", "hold shoot_button 0.05");
+		Assert.Equal(0, cross.color.a);
 	}
 
 	[Fact]

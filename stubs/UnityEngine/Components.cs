@@ -12,7 +12,7 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		public Texture mainTexture;
-		readonly Dictionary<string, object> properties = new Dictionary<string, object>();
+		internal readonly Dictionary<string, object> properties = new Dictionary<string, object>();
 		public void SetColor(string property, Color value) { properties[property] = value; }
 		public void SetFloat(string property, float value) { properties[property] = value; }
 	}
@@ -34,7 +34,7 @@ namespace UnityEngine
 	public class AudioSource : Component
 	{
 		bool playing;
-		AudioClip lastOneShot;
+		internal AudioClip lastOneShot;
 		public bool isPlaying { get { return playing; } }
 		public void Play() { playing = true; }
 		public void Stop() { playing = false; }

@@ -502,8 +502,8 @@ public class hero_controler : MonoBehaviour {
 		Color hirt_color = hirt_effect.color;
 		hirt_color.a = 0;
 		hirt_effect.color = hirt_color;
-		health_bar.gameObject.renderer.material.SetFloat("_Cutoff",1 - health/200);
 		health = 100;
+		health_bar.gameObject.renderer.material.SetFloat("_Cutoff",1-health/100);
 	}
 	
 	public void AutoReload()

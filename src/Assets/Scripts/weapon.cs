@@ -32,6 +32,10 @@ public class weapon : MonoBehaviour {
 			hit.collider.gameObject.SendMessage("PointDemage",hit.point,SendMessageOptions.DontRequireReceiver);
 			hit.collider.gameObject.SendMessage("DirDemage",dir.normalized,SendMessageOptions.DontRequireReceiver);
 			hit.collider.gameObject.SendMessage(demage_message,demage,SendMessageOptions.DontRequireReceiver);
+			if(hit.collider.gameObject.tag == "enemy"){
+				GUITexture cross_hit = GameObject.FindGameObjectWithTag("GUI").transform.Find("cross_hit").guiTexture;
+				Color shown = cross_hit.color; shown.a = 1; cross_hit.color = shown;
+			}
 		}
 	}
 

@@ -11,8 +11,15 @@ public class GUICorrectionText : MonoBehaviour {
 	
 	private float screenx;
 	private float screeny;
+	private float first_sizet;//размер и прозрачность до первого наезда
+	private float first_alpha;
 	
 	public GUICorrectionText (){
+	}
+	
+	public void Awake (){
+		first_sizet = sizet;
+		first_alpha = guiText.color.a;
 	}
 	
 	public void Update (){
@@ -26,6 +33,8 @@ public class GUICorrectionText : MonoBehaviour {
 	
 	public IEnumerator Naezd (){//уменьшаем текст и проявляем его
 		print("NAEZD");
+		sizet = first_sizet;
+		Color first_color = guiText.color; first_color.a = first_alpha; guiText.color = first_color;
 		int n = 0;
 		while(n < 20)
 		{

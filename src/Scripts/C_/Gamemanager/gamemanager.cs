@@ -132,6 +132,10 @@ public class gamemanager : MonoBehaviour
 		{
 			game_state = "GameLevel";
 			pause_button.gameObject.SetActive(true);
+			kills = 0;
+			headshots = 0;
+			money = 0;
+			temp_kills = 0;
 			instantiater = GameObject.FindGameObjectWithTag("instantiater");
 			player = GameObject.FindGameObjectWithTag("Player");
 			kills_manager = GameObject.FindGameObjectWithTag("killsmanager");
@@ -190,6 +194,11 @@ public class gamemanager : MonoBehaviour
 			player.SendMessage("Weapon_Equpe3", weapon_equpe[2], SendMessageOptions.DontRequireReceiver);
 		}
 		player.SendMessage("Init_Weapon", weapon_equpe[2], SendMessageOptions.DontRequireReceiver);
+		perks_kill_all = PlayerPrefs.GetInt("perc0");
+		perks_max_demage = PlayerPrefs.GetInt("perc1");
+		perks_end_level = PlayerPrefs.GetInt("perc2");
+		percs_god_mode = PlayerPrefs.GetInt("perc3");
+		perks_inf_bulets = PlayerPrefs.GetInt("perc4");
 		if (perks_kill_all > 0)
 		{
 			player.SendMessage("perks_kill_all", perks_kill_all, SendMessageOptions.DontRequireReceiver);
@@ -226,6 +235,11 @@ public class gamemanager : MonoBehaviour
 		}
 		sec_num.text = Mathf.CeilToInt(secvensity * 10).ToString();
 		player.SendMessage("newsec", secvensity, SendMessageOptions.DontRequireReceiver);
+		if (PlayerPrefs.GetString("tupe_control") == "auto")
+		{
+			tupe_control_ray.texture = tupe_control_ray_on;
+			tupe_control_button.texture = tupe_control_button_off;
+		}
 	}
 	
 	public void UsePerk(string perk)
@@ -233,22 +247,27 @@ public class gamemanager : MonoBehaviour
 		if (perk == "kill_all")
 		{
 			perks_kill_all--;
+			PlayerPrefs.SetInt("perc0", perks_kill_all);
 		}
 		if (perk == "max_demage")
 		{
 			perks_max_demage--;
+			PlayerPrefs.SetInt("perc1", perks_max_demage);
 		}
 		if (perk == "end_level")
 		{
 			perks_end_level--;
+			PlayerPrefs.SetInt("perc2", perks_end_level);
 		}
 		if (perk == "god_mode")
 		{
 			percs_god_mode--;
+			PlayerPrefs.SetInt("perc3", percs_god_mode);
 		}
 		if (perk == "inf_bullets")
 		{
 			perks_inf_bulets--;
+			PlayerPrefs.SetInt("perc4", perks_inf_bulets);
 		}
 		if (perk == "sheeld")
 		{
@@ -379,15 +398,12 @@ public class gamemanager : MonoBehaviour
 		Set_Pause();
 		menu_state = "lose";
 		lose_window.gameObject.SetActive(true);
-		if (!undead)
-		{
-			lose_reanimation_button.gameObject.SetActive(false);
-		}
+		lose_reanimation_button.gameObject.SetActive(undead);
 	}
 	
 	public void OnApplicationPause(bool state)
 	{
-		if (game_state == "GameLevel")
+		if (game_state == "GameLevel" && menu_state == "game")
 		{
 			if (state)
 			{
@@ -511,6 +527,7 @@ public class gamemanager : MonoBehaviour
 							player.SendMessage("UnDead", SendMessageOptions.DontRequireReceiver);
 							lose_window.gameObject.SetActive(false);
 							menu_state = "game";
+							Set_Play();
 						}
 						else
 						{

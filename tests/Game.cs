@@ -52,10 +52,10 @@ static class Game
 	}
 
 	public static gamemanager Manager() { return Get<gamemanager>("game_manager"); }
+	public static hero_controler Hero() { return Get<hero_controler>("Player"); }
 
 	// Defibrillators as a paid purchase would leave them (the test's own call: the purchase itself stays unpaid).
 	public static void Reanimators(int count) { typeof(gamemanager).GetField("reanimators", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Manager(), count); }
-	public static hero_controler Hero() { return Get<hero_controler>("Player"); }
 
 	public static T Prefab<T>(string name) where T : Component
 	{

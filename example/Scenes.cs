@@ -487,6 +487,7 @@ public static class Scenes
 		GameObject line = Obj("electro_line", null, -20, 5, 20);
 		line.AddComponent<LineRenderer>();
 		var el = line.AddComponent<electro_ligthting>();
+		el.NodeLength = 2;
 		el.NodeLengthDelta = 0.5f;
 		Obj("smoke", null, 0, 0, 10).AddComponent<dn>().sec = 1;
 		Obj("sky", null).AddComponent<position_zero>().vector = new Vector3(0, 50, 0);

@@ -13,6 +13,7 @@ public class kills_manager : MonoBehaviour {
 	}
 	
 	public virtual void kill () {
+		if(need_kills == 0) return;
 		need_kills--;
 		if(need_kills < 0) need_kills = 0;
 		kills_nums.text = need_kills.ToString();

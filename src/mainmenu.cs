@@ -64,6 +64,7 @@ public class mainmenu : MonoBehaviour {
 				if(play.HitTest(touch.position) && touch.phase == TouchPhase.Began){
 					audio.PlayOneShot(button_audio);
 					StartCoroutine("LoadingFade");
+					menu_state = "loading";
 				}
 			}
 		}
@@ -72,7 +73,7 @@ public class mainmenu : MonoBehaviour {
 			start.gameObject.SetActive(true);
 			levels.gameObject.SetActive(false);
 		}
-		else if(menu_state == "first" && Input.GetKey(KeyCode.Escape)) Application.Quit();
+		else if(menu_state == "first" && Input.GetKeyDown(KeyCode.Escape)) Application.Quit();
 	}
 	
 	public virtual IEnumerator EnterFade () {

@@ -46,6 +46,20 @@ public class EnemyTests
 	}
 
 	[Fact]
+	public void Canibal_paused_in_a_throw_throws_and_fights_on_after_play()
+	{
+		Game.Level(2);
+		var c = Game.Get<Canibal_II>("Canibal_II");
+		c.trow = true;
+		for (int i = 0; i < 100 && !Game.Do("wait 0.1").Contains("I CAN TROW"); i++) { }
+		Game.Do("tap pause_button", "wait 2", "tap window_pause/continue", "wait 2");
+		Assert.Contains(Engine.objects, g => g.name == "rock(Clone)");
+		float left = Hero().sheeld_ind + Hero().health;
+		Game.Do("wait 3");
+		Assert.True(Hero().sheeld_ind + Hero().health < left);
+	}
+
+	[Fact]
 	public void Canibal_on_fire_runs_off_and_dies_and_plasma_leaves_a_skeleton()
 	{
 		Game.Level(2);
@@ -94,6 +108,27 @@ public class EnemyTests
 		Assert.True(Hurt());
 		Send(r.transform.Find("bone2").gameObject, "AddDemage", 200);
 		Assert.Contains("Kill_Some_Win", Game.Do("wait 0.2"));
+	}
+
+	[Fact]
+	public void Runner_paused_in_a_throw_fights_on_after_play()
+	{
+		Game.Level(7);
+		var r = Game.Get<Canibal_II_Runer>("enemy_runer");
+		r.trow = true;
+		Game.Do("wait 8");
+		Hero().transform.position = new Vector3(0, 2, 220);
+		for (int i = 0; i < 50 && r.trow; i++) Game.Do("wait 0.1");
+		// Paused before the rock leaves, then again before the runner sets off.
+		Game.Do("tap pause_button", "wait 2", "tap window_pause/continue", "wait 0.4", "tap pause_button");
+		Vector3 at = r.transform.position;
+		Game.Do("wait 2");
+		Assert.Equal(at.ToString(), r.transform.position.ToString());
+		Game.Do("tap window_pause/continue");
+		float left = Hero().sheeld_ind + Hero().health;
+		Game.Do("wait 5");
+		Assert.True(ToPlayer(r) < 16);
+		Assert.True(Hero().sheeld_ind + Hero().health < left);
 	}
 
 	[Fact]
@@ -160,6 +195,18 @@ public class EnemyTests
 		Game.Do("wait 2.1");
 		Assert.False(spawner.pause);
 	}
+
+	[Fact]
+	public void Spawner_spawns_where_its_ray_to_the_player_meets_nothing()
+	{
+		Game.Level(2);
+		int before = Clones();
+		Hero().transform.position = new Vector3(0, 2, -2000);
+		Game.Do("wait 4.5");
+		Assert.True(Clones() > before);
+	}
+
+	static int Clones() { return GameObject.FindGameObjectsWithTag("enemy_man").Count(e => e.name.EndsWith("(Clone)")); }
 
 	[Fact]
 	public void Spawner_grows_the_enemy_set_with_the_level_and_sends_throwers_on_a_throwing_level()

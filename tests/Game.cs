@@ -68,6 +68,21 @@ static class Game
 		return Object.Instantiate(Prefab<Transform>(prefab).gameObject, new Vector3(x, 0, z), Quaternion.identity) as GameObject;
 	}
 
+	// The local clock reads the minute given past the hour: a time zone of that offset from UTC; a negative minute gives the machine's zone back.
+	public static void Clock(int minute)
+	{
+		string zone = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "clock_zone");
+		var tzif = new MemoryStream();
+		tzif.Write(System.Text.Encoding.ASCII.GetBytes("TZif"));
+		tzif.Write(new byte[16]);
+		int offset = ((minute - DateTime.UtcNow.Minute) % 60 + 60) % 60 * 60;
+		foreach (int n in new[] { 0, 0, 0, 0, 1, 4, offset }) tzif.Write(new[] { (byte)(n >> 24), (byte)(n >> 16), (byte)(n >> 8), (byte)n });
+		tzif.Write(new byte[] { 0, 0, (byte)'C', (byte)'L', (byte)'K', 0 });
+		File.WriteAllBytes(zone, tzif.ToArray());
+		Environment.SetEnvironmentVariable("TZ", minute < 0 ? null : zone);
+		TimeZoneInfo.ClearCachedData();
+	}
+
 	static string Path(Transform t) { return t.parent == null ? t.name : Path(t.parent) + "/" + t.name; }
 
 	public static T Get<T>(string path) where T : Component { return Obj(path).GetComponent<T>(); }

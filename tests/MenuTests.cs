@@ -28,7 +28,7 @@ public class MenuTests
 		try
 		{
 			Game.Start(0);
-			Assert.Contains("Center Float Is 47", Game.Do("wait 5.2"));
+			Assert.Matches("Center Float Is (59.9|60)", Game.Do("wait 5.2"));
 			Assert.Equal(0, Application.loadedLevel);
 			Game.Do("wait 2");
 			Assert.Equal(1, Application.loadedLevel);
@@ -79,10 +79,14 @@ public class MenuTests
 		Assert.Equal("level7", Game.Get<GUITexture>("levels/level1").texture.name);
 		Game.Do("tap arrow_right");
 		Assert.Equal("level2", Game.Get<GUITexture>("levels/level1").texture.name);
-		Game.Do("key Escape");
+		// Escape held over two frames goes back once and does not quit.
+		Engine.keys.Add(KeyCode.Escape);
+		Engine.Step(1 / 60f);
+		Engine.Step(1 / 60f);
+		Engine.keys.Clear();
 		Assert.True(Game.Active("splash/enter"));
 		Assert.False(Engine.quit);
-		Game.Do("key Escape");
+		Game.Do("wait 0.1", "key Escape");
 		Assert.True(Engine.quit);
 	}
 
@@ -130,13 +134,33 @@ public class MenuTests
 	[Fact]
 	public void Playing_spends_one_fuel_saves_the_refill_time_and_loads_the_level()
 	{
-		Game.Start(8);
-		Game.Do("wait 1");
-		Assert.Equal("fuel10", Game.Get<GUITexture>("GUI/fuel").texture.name);
-		Game.Do(Game.TapAt(Missions("episode1")[0].transform.position), "tap mission_window/play_button", "wait 1");
-		Assert.Equal(2, Application.loadedLevel);
-		Assert.Equal(9, PlayerPrefs.GetInt("Fuel"));
-		Assert.InRange((PlayerPrefs.GetInt("Minute") - DateTime.Now.Minute + 60) % 60, 4, 5);
+		// Near the end of an hour, so that the refill time falls in the next.
+		Game.Clock(57);
+		try
+		{
+			Game.Start(8);
+			Game.Do("wait 1");
+			Assert.Equal("fuel10", Game.Get<GUITexture>("GUI/fuel").texture.name);
+			Game.Do(Game.TapAt(Missions("episode1")[0].transform.position), "tap mission_window/play_button", "wait 1");
+			Assert.Equal(2, Application.loadedLevel);
+			Assert.Equal(9, PlayerPrefs.GetInt("Fuel"));
+			Assert.InRange((SavedRefill() - DateTime.Now).TotalMinutes, 4.9, 5);
+
+			// A refill due a minute ago: one more fuel, and the next five minutes after it.
+			DateTime due = DateTime.Now.AddMinutes(-1);
+			Game.Start(8, "Fuel", 5, "Year", due.Year, "Month", due.Month, "Day", due.Day, "Hour", due.Hour, "Minute", due.Minute, "Second", due.Second);
+			Game.Do("wait 1");
+			Assert.Equal("fuel6", Game.Get<GUITexture>("GUI/fuel").texture.name);
+			Game.Do(Game.TapAt(Missions("episode1")[0].transform.position), "tap mission_window/play_button", "wait 1");
+			Assert.Equal(5, PlayerPrefs.GetInt("Fuel"));
+			Assert.InRange((SavedRefill() - DateTime.Now).TotalMinutes, 3.9, 4);
+		}
+		finally { Game.Clock(-1); }
+	}
+
+	static DateTime SavedRefill()
+	{
+		return new DateTime(PlayerPrefs.GetInt("Year"), PlayerPrefs.GetInt("Month"), PlayerPrefs.GetInt("Day"), PlayerPrefs.GetInt("Hour"), PlayerPrefs.GetInt("Minute"), PlayerPrefs.GetInt("Second"));
 	}
 
 	[Fact]
@@ -158,6 +182,7 @@ public class MenuTests
 		Game.Do("tap full_tank", "tap window_notfuel/close_button");
 		Assert.False(Game.Active("window_notfuel"));
 		Assert.Equal("fuel10", Game.Get<GUITexture>("GUI/fuel").texture.name);
+		Assert.Equal(0, Map().gold);
 
 		Game.Start(8, "Fuel", 5, "Year", 2000);
 		Game.Do("wait 0.5");

@@ -40,6 +40,22 @@ public class PlayerTests
 	}
 
 	[Fact]
+	public void Shot_ends_when_its_finger_leaves_the_button_after_a_first_finger_lifted()
+	{
+		Game.Level(2);
+		Touch stick = new Touch { fingerId = 0, position = new Vector2(100, 200) }, shot = new Touch { fingerId = 1, position = new Vector2(700, 100) };
+		Fingers(Phase(stick, TouchPhase.Began), Phase(shot, TouchPhase.Began));
+		Fingers(Phase(stick, TouchPhase.Ended), Phase(shot, TouchPhase.Stationary));
+		Assert.True(Weapon().transform.Find("flash").gameObject.particleEmitter.emit);
+		shot.position = new Vector2(600, 300);
+		Fingers(Phase(shot, TouchPhase.Moved));
+		Assert.False(Weapon().transform.Find("flash").gameObject.particleEmitter.emit);
+	}
+
+	static Touch Phase(Touch t, TouchPhase phase) { t.phase = phase; return t; }
+	static void Fingers(params Touch[] touches) { Engine.touches = touches; Engine.Step(1 / 60f); Engine.touches = new Touch[0]; }
+
+	[Fact]
 	public void Automatic_shooting_fires_while_the_camera_aims_at_an_enemy()
 	{
 		Game.Level(2, true, "tupe_control", "auto");

@@ -26,6 +26,7 @@ namespace UnityEngine
 		public static Touch[] touches = new Touch[0];
 		public static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
 		public static bool quit;
+		internal static readonly HashSet<KeyCode> keysBefore = new HashSet<KeyCode>();
 
 		internal class Routine
 		{
@@ -42,7 +43,7 @@ namespace UnityEngine
 		{
 			objects.Clear(); destroyQueue.Clear(); routines.Clear();
 			frame = 0; time = 0; pendingLevel = -1; quit = false;
-			touches = new Touch[0]; keys.Clear();
+			touches = new Touch[0]; keys.Clear(); keysBefore.Clear();
 			Physics.Clear();
 			PlayerPrefs.Clear();
 			Random.rng = new System.Random(seed);
@@ -83,6 +84,7 @@ namespace UnityEngine
 				Destroy(o);
 			}
 			if (pendingLevel >= 0) { int level = pendingLevel; pendingLevel = -1; Load(level, true); }
+			keysBefore.Clear(); keysBefore.UnionWith(keys);
 		}
 
 		// The behaviours of this moment that are awake on active objects, checked again as each is called.
@@ -250,6 +252,7 @@ namespace UnityEngine
 		public static int touchCount { get { return Engine.touches.Length; } }
 		public static Touch GetTouch(int index) { return Engine.touches[index]; }
 		public static bool GetKey(KeyCode key) { return Engine.keys.Contains(key); }
+		public static bool GetKeyDown(KeyCode key) { return Engine.keys.Contains(key) && !Engine.keysBefore.Contains(key); }
 		// Buttons and axes serve only the scripts' editor branches: no input.
 		public static bool GetButton(string name) { return false; }
 		public static bool GetButtonUp(string name) { return false; }

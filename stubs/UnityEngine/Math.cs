@@ -137,7 +137,7 @@ namespace UnityEngine
 		public const float Rad2Deg = (float)(180 / Math.PI);
 		public static float Abs(float f) { return Math.Abs(f); }
 		public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
-		public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
+		public static int RoundToInt(float f) { return (int)Math.Round(f); }
 		internal static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
 		internal static float Clamp01(float v) { return Clamp(v, 0, 1); }
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }

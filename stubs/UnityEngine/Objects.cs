@@ -240,6 +240,7 @@ namespace UnityEngine
 		public Vector3 eulerAngles { get { return rotation.ToEuler(); } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
 		public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
+		public Vector3 InverseTransformPoint(Vector3 point) { return rotation.Inverse() * (point - position); }
 
 		public Transform Find(string path)
 		{

@@ -36,6 +36,7 @@ public class Canibal_II : MonoBehaviour
    private    int       hit7;
 
    private    bool      run;
+   private    bool      trowing;                              // бросок начат
 
    private    bool      can_hit              =                true;                            
    private    int       run_anim_ind;
@@ -299,6 +300,7 @@ public class Canibal_II : MonoBehaviour
 
    public void Pause()
    {
+      if (dead) return;
       StopCoroutine("TrowRock");
       pause = true;
       anim.speed = 0;
@@ -308,6 +310,8 @@ public class Canibal_II : MonoBehaviour
 
    public void Play()
    {
+      if (dead) return;
+      if (pause && trowing) StartCoroutine("TrowRock");                           // бросок, прерванный паузой, начинаем снова
       pause = false;
       anim.speed = 1;
       audio.Play();
@@ -316,6 +320,7 @@ public class Canibal_II : MonoBehaviour
 
    public IEnumerator TrowRock()
    {
+      trowing = true;
       yield return new WaitForSeconds(1.5f);                                       // Ждем полторы секунды
       print("inst");
       if (!dead && !pause)
@@ -348,12 +353,13 @@ public class Canibal_II : MonoBehaviour
             agent.Stop (false);
          }
       } // end IF !dead && !pause
+      trowing = false;
    } // конец TrowRock
 
    public IEnumerator Hit()
    {
       yield return new WaitForSeconds(0.5f);
-      if (!pause)
+      if (!pause && !dead)
          target.SendMessage("AddDemage", strong, SendMessageOptions.DontRequireReceiver);
    }
 

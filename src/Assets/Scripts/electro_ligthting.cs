@@ -26,7 +26,7 @@ public class electro_ligthting : MonoBehaviour {
 			for (int i=0; i<size; i++) {
 				((LineRenderer)gameObject.GetComponent (typeof(LineRenderer))).SetPosition (i, pos);
 				pos.x += Random.Range (-delta, delta);
-				pos.y = transform.position.y - (i * NodeLengthDelta) + Random.Range (-NodeLengthDelta, NodeLengthDelta);
+				pos.y = transform.position.y - (i * NodeLength) + Random.Range (-NodeLengthDelta, NodeLengthDelta);
 			}
 			yield return new WaitForSeconds (0.01f);
 		}

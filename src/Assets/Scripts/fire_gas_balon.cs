@@ -23,7 +23,8 @@ public class fire_gas_balon : MonoBehaviour {
 			flame.transform.parent = transform;
 		
 			flame.particleEmitter.emit = true;
-			rigidbody.centerOfMass = point;
+			rigidbody.centerOfMass = transform.InverseTransformPoint(point);
+			fly = true;
 		
 		
 		}

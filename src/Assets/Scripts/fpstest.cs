@@ -75,19 +75,21 @@ public class fpstest : MonoBehaviour {
 		}
 		
 	    IEnumerator Result(){
+	    	int samples=0;
 	    	for(int i=0;i<50;i++)
 	    	{	if(!float.IsNaN(accum / frames))
 	    		if(accum / frames!=0)
 	    		{
 	    			center[i]=accum / frames;
 	    			center_float+=center[i];
+	    			samples++;
 	    		}
 	    		yield return new WaitForSeconds(0.1f);
 	    	}
-	    	print("Center Float Is "+ (center_float/51));
+	    	print("Center Float Is "+ (center_float/samples));
 	    	
 	    	
-	    	if(center_float/51 <28)
+	    	if(center_float/samples <28)
 	    	{
 	    	 guiTexture.texture=not_support_texture;
 	    	 quit_button.gameObject.SetActive(true);

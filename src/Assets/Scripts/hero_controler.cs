@@ -182,7 +182,7 @@ public class hero_controler : MonoBehaviour {
 		    //end shooting;
 		}
 					if(can_end_shot){
-						if((touch.phase == TouchPhase.Ended && shoot_button.HitTest(touch.position)) || touch.phase == TouchPhase.Canceled && shoot_button.HitTest(touch.position) || shoot_button.HitTest(Input.GetTouch(end_shot_touch_id).position) == false){print(end_shot_touch_id);
+						if((touch.phase == TouchPhase.Ended && shoot_button.HitTest(touch.position)) || touch.phase == TouchPhase.Canceled && shoot_button.HitTest(touch.position) || touch.fingerId == end_shot_touch_id && shoot_button.HitTest(touch.position) == false){print(end_shot_touch_id);
 							can_end_shot = false;
 					 		gameObject.BroadcastMessage("EndShot",hit.point,SendMessageOptions.DontRequireReceiver);
 						}
@@ -212,7 +212,7 @@ public class hero_controler : MonoBehaviour {
 					}
 			}
 		}
-		if(touch.position.x < Screen.width / 2 && touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled) {
+		if(touch.position.x < Screen.width / 2 && (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)) {
 			print("RESET JOYSTIC");
 			move_joy_new.ResetJoystickPosition();
 		}
@@ -494,6 +494,7 @@ public class hero_controler : MonoBehaviour {
 		// Kill all enemyes;
 		enemys_around = Physics.OverlapSphere(transform.position,200);
 		foreach (var i_enemy in enemys_around)
+		if(i_enemy.gameObject.tag != "Player")
 		i_enemy.gameObject.SendMessage("AddDemage",100000,SendMessageOptions.DontRequireReceiver);
 		yield return new WaitForSeconds(0.5f);
 		//reset all;

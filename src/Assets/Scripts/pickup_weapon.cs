@@ -12,7 +12,7 @@ public class pickup_weapon : MonoBehaviour {
 
 	public void OnTriggerEnter(Collider other){
 		if(other.gameObject.tag=="Player"){
-			gamemanager.SendMessage("AddWeapon",name,SendMessageOptions.DontRequireReceiver);
+			gamemanager.SendMessage("AddWeapon",Weapon_name,SendMessageOptions.DontRequireReceiver);
 			Destroy(transform.root.gameObject);
 		}
 	}

@@ -227,6 +227,7 @@ public class Canibal_II_Runer : MonoBehaviour
 
 	public virtual void Play ()
 	{
+		if (dead) return;
 		pause = false;
 		anim.speed = 1;
 		audio.Play();
@@ -236,6 +237,7 @@ public class Canibal_II_Runer : MonoBehaviour
 	public virtual IEnumerator TrowRock ()
 	{
 		yield return new WaitForSeconds(1.5f);
+		while (pause) yield return null;
 		print("inst");
 		if (!(dead))
 		{
@@ -244,6 +246,7 @@ public class Canibal_II_Runer : MonoBehaviour
 			if (!(pause))
 			{
 				yield return new WaitForSeconds(1);
+				while (pause) yield return null;
 				anim.SetBool("trow", false);
 				anim.SetBool("idle_run", true);
 				run = true;
@@ -255,7 +258,7 @@ public class Canibal_II_Runer : MonoBehaviour
 	public virtual IEnumerator Hit ()
 	{
 		yield return new WaitForSeconds(0.5f);
-		target.SendMessage("AddDemage", strong, SendMessageOptions.DontRequireReceiver);
+		if (!pause && !dead) target.SendMessage("AddDemage", strong, SendMessageOptions.DontRequireReceiver);
 	}
 
 	public virtual void Demage (float ind)

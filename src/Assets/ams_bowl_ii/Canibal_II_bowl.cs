@@ -244,11 +244,12 @@ public class Canibal_II_bowl : MonoBehaviour
 	{
 		yield return new WaitForSeconds(0.5f);
 		print("I AM KILL YOU");
-		target.SendMessage("AddDemage", strong, SendMessageOptions.DontRequireReceiver);
+		if (!pause && !dead) target.SendMessage("AddDemage", strong, SendMessageOptions.DontRequireReceiver);
 	}
 
 	public virtual void Pause ()
 	{
+		if (dead) return;
 		pause = true;
 		anim.speed = 0;
 		audio.Pause();
@@ -257,6 +258,7 @@ public class Canibal_II_bowl : MonoBehaviour
 
 	public virtual void Play ()
 	{
+		if (dead) return;
 		pause = false;
 		anim.speed = 1;
 		audio.Play();

@@ -81,7 +81,7 @@ public class enemy_instantiater : MonoBehaviour {
 				random_point = Random.Range (0, spawm_points.Length);
 				Physics.Raycast (spawm_points[random_point].transform.position, player.transform.position - spawm_points[random_point].transform.position, out hit, 1000f);
 			
-				if (hit.collider.gameObject.tag != "Player")
+				if (hit.collider == null || hit.collider.gameObject.tag != "Player")
 				{
 					temp_obj=(GameObject)Instantiate (enemy_prefab[Random.Range (0, enemy_index)], spawm_points[random_point].transform.position, Quaternion.identity) as GameObject;
 	                 

@@ -221,13 +221,13 @@ public class Canibal_II_fat : MonoBehaviour {
 		print("I AM KILL YOU");
 			
 				
-				target.SendMessage("AddDemage",strong,SendMessageOptions.DontRequireReceiver);//повреждения игрока//
+				if(!pause && !dead) target.SendMessage("AddDemage",strong,SendMessageOptions.DontRequireReceiver);//повреждения игрока//
 			
 		
 	}
 	
 	public void Pause(){
-		
+		if(dead) return;
 		pause = true;
 		anim.speed = 0;
 		audio.Pause();
@@ -235,7 +235,7 @@ public class Canibal_II_fat : MonoBehaviour {
 	}//пауза//
 	
 	public void Play(){
-		
+		if(dead) return;
 		pause = false;
 		anim.speed = 1;
 		audio.Play();

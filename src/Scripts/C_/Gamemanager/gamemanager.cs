@@ -233,7 +233,7 @@ public class gamemanager : MonoBehaviour
 			secvensity = 0.5f;
 			PlayerPrefs.SetFloat("sec", secvensity);
 		}
-		sec_num.text = Mathf.CeilToInt(secvensity * 10).ToString();
+		sec_num.text = Mathf.RoundToInt(secvensity * 10).ToString();
 		player.SendMessage("newsec", secvensity, SendMessageOptions.DontRequireReceiver);
 		if (PlayerPrefs.GetString("tupe_control") == "auto")
 		{
@@ -473,7 +473,7 @@ public class gamemanager : MonoBehaviour
 						{
 							secvensity = 1;
 						}
-						sec_num.text = Mathf.CeilToInt(secvensity * 10).ToString();
+						sec_num.text = Mathf.RoundToInt(secvensity * 10).ToString();
 						PlayerPrefs.SetFloat("sec", secvensity);
 						player.SendMessage("newsec", secvensity, SendMessageOptions.DontRequireReceiver);
 					}
@@ -486,7 +486,7 @@ public class gamemanager : MonoBehaviour
 							secvensity = 0.1f;
 						}
 						print(secvensity);
-						sec_num.text = Mathf.CeilToInt(secvensity * 10).ToString();
+						sec_num.text = Mathf.RoundToInt(secvensity * 10).ToString();
 						PlayerPrefs.SetFloat("sec", secvensity);
 						player.SendMessage("newsec", secvensity, SendMessageOptions.DontRequireReceiver);
 					}

@@ -273,6 +273,8 @@ public class menu_map : MonoBehaviour
 		if ( fuel < 10) {
 			text_min = need_minute - minute;
 			text_sec = need_second - second;
+			if (text_sec < 0) { text_sec += 60; text_min --; }
+			if (text_min < 0) text_min += 60;
 			time_text.text = ((text_min). ToString () + " : ") + (text_sec). ToString ();
 			print (System.DateTime.Now);
 			year = System . DateTime.Now.Year;
@@ -586,14 +588,17 @@ public class menu_map : MonoBehaviour
 		if (state == "nofuel") {
 			
 			foreach (Touch touch  in  Input . touches) {
-				if ( full_tank. HitTest (touch.position) ) {
+				if ( full_tank. HitTest (touch.position) && touch.phase == TouchPhase.Began ) {
 					if (gold < 2) {
 						no_gold_window . gameObject . SetActive ( true );
 						prev_state = "nofuel";
 						state = "nogold";
 					}
 					
-					if (gold >= 2) fuel = 10;
+					if (gold >= 2) {
+						fuel = 10;
+						gold -= 2;
+					}
 				}
 				if ( close_fuel_window. HitTest (touch.position) ) {
 					no_fuel_window. gameObject . SetActive ( false );
@@ -775,6 +780,14 @@ public class menu_map : MonoBehaviour
 		if (fuel < 10) {
 			
 			need_minute += 5;
+			if (need_minute > 59) {
+				System.DateTime next = new System.DateTime (need_year, need_month, need_day, need_hour, 0, need_second).AddMinutes (need_minute);
+				need_year = next.Year;
+				need_month = next.Month;
+				need_day = next.Day;
+				need_hour = next.Hour;
+				need_minute = next.Minute;
+			}
 			print ("pluse 5 min");
 		}
 		
@@ -799,12 +812,13 @@ public class menu_map : MonoBehaviour
 			
 			if (fuel == 10) {
 				
-				need_year = System . DateTime.Now.Year;
-				need_month = System . DateTime.Now.Month;
-				need_day = System . DateTime.Now.Day;
-				need_hour = System . DateTime.Now.Hour;
-				need_minute = System . DateTime.Now.Minute + 5;
-				need_second = System . DateTime.Now.Second;
+				System.DateTime next = System . DateTime.Now.AddMinutes (5);
+				need_year = next.Year;
+				need_month = next.Month;
+				need_day = next.Day;
+				need_hour = next.Hour;
+				need_minute = next.Minute;
+				need_second = next.Second;
 				
 			}
 			fuel --;

@@ -227,6 +227,7 @@ public class Canibal_II_fat : MonoBehaviour {
 	}
 	
 	public void Pause(){
+		
 		if(dead) return;
 		pause = true;
 		anim.speed = 0;
@@ -235,6 +236,7 @@ public class Canibal_II_fat : MonoBehaviour {
 	}//пауза//
 	
 	public void Play(){
+		
 		if(dead) return;
 		pause = false;
 		anim.speed = 1;

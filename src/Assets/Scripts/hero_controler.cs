@@ -295,10 +295,10 @@ public class hero_controler : MonoBehaviour {
 
 			if(Application.isEditor)
 			{
-				anim.SetFloat("speed",Input.GetAxis("Hontalontal"));
+				anim.SetFloat("speed",Input.GetAxis("Horizontal"));
 				anim.SetFloat("strafe",Input.GetAxis("Vertical"));
 				rigidbody.MovePosition(rigidbody.position + transform.TransformDirection(Vector3.forward) * Input.GetAxis("Vertical") * speed_move);
-				rigidbody.MovePosition(rigidbody.position + transform.TransformDirection(Vector3.right) * Input.GetAxis("Hontalontal") * speed_move);
+				rigidbody.MovePosition(rigidbody.position + transform.TransformDirection(Vector3.right) * Input.GetAxis("Horizontal") * speed_move);
 				temp_rot_vactor += new Vector3(Input.GetAxis("Mouse X"),Input.GetAxis("Mouse Y"),0) * secvensety;
 			}
 			move_rotation = Vector3.SmoothDamp(new Vector3(move_rotation.x,move_rotation.y,0),temp_rot_vactor,ref curspeed,speedrotation);

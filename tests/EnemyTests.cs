@@ -1,4 +1,4 @@
-// Jobs 17-22: the four cannibals, their hit zones and the spawner.
+// The four cannibals, their hit zones and the spawner.
 using System.Linq;
 using UnityEngine;
 using Xunit;

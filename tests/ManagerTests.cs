@@ -1,4 +1,4 @@
-// Jobs 7-11: the game manager's level start, kill tally, win, lose and pause.
+// The game manager's level start, kill tally, win, lose and pause.
 using System.Linq;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// Jobs 1-6: boot, device check, main menu, episode map, fuel and shop.
+// Boot, device check, main menu, episode map, fuel and shop.
 using System;
 using System.IO;
 using System.Linq;

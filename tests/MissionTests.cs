@@ -1,4 +1,4 @@
-// Jobs 23-26: the mission manager and its missions.
+// The mission manager and its missions.
 using UnityEngine;
 using Xunit;
 using static Game;

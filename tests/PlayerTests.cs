@@ -1,4 +1,4 @@
-// Jobs 12-16: the player's moving, looking, shooting, weapons, perks and damage.
+// The player's moving, looking, shooting, weapons, perks and damage.
 using System.Linq;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// Jobs 27-36: pickups, props, the resolution-fitted GUI and the effects.
+// Pickups, props, the resolution-fitted GUI and the effects.
 using System.Linq;
 using UnityEngine;
 using Xunit;

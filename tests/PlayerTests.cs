@@ -6,7 +6,7 @@ using static Game;
 
 public class PlayerTests
 {
-	static weapon Weapon() { return Game.Obj("Player/weapon_position").GetComponentInChildren(typeof(weapon)) as weapon; }
+	static weapon Weapon() { return Game.Obj("Player/weapon_position").GetComponentInChildren<weapon>(); }
 	static void Hit(float demage) { Game.Obj("Player").SendMessage("AddDemage", demage, SendMessageOptions.RequireReceiver); }
 	static int Enemies() { return GameObject.FindGameObjectsWithTag("enemy_man").Count(e => e.GetComponent<Animator>() != null); }
 

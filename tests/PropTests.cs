@@ -91,7 +91,7 @@ public class PropTests
 		Assert.Equal(mission.position.ToString(), Game.Get<GUICorrection_sized>("mission_window").WorldPos.ToString());
 		Assert.Equal("-300.0 -180.0 600.0 360.0", Inset(Game.Get<GUITexture>("mission_window")));
 		Game.Do("tap mission_window/close_button", "tap shop");
-		GUITexture item = Game.Obj("percs").GetComponentInChildren(typeof(GUITexture)) as GUITexture;
+		GUITexture item = Game.Obj("percs").GetComponentInChildren<GUITexture>();
 		Assert.Equal("200.0 120.0 400.0 240.0", Inset(item));
 	}
 

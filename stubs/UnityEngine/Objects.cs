@@ -95,7 +95,7 @@ namespace UnityEngine
 			return c;
 		}
 
-		public Component GetComponent(Type type)
+		internal Component GetComponent(Type type)
 		{
 			if (type == typeof(Transform)) return transform;
 			foreach (Component c in components) if (!c.destroyed && type.IsInstanceOfType(c)) return c;
@@ -111,9 +111,9 @@ namespace UnityEngine
 				foreach (GameObject g in child.gameObject.Tree(activeOnly)) yield return g;
 		}
 
-		public Component GetComponentInChildren(Type type)
+		public T GetComponentInChildren<T>() where T : Component
 		{
-			foreach (GameObject g in Tree(true)) { Component c = g.GetComponent(type); if (c != null) return c; }
+			foreach (GameObject g in Tree(true)) { T c = g.GetComponent<T>(); if (c != null) return c; }
 			return null;
 		}
 		public T[] GetComponentsInChildren<T>() where T : Component
@@ -187,9 +187,8 @@ namespace UnityEngine
 			return c;
 		}
 
-		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
 		public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
-		public Component GetComponentInChildren(Type type) { return gameObject.GetComponentInChildren(type); }
+		public T GetComponentInChildren<T>() where T : Component { return gameObject.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() where T : Component { return gameObject.GetComponentsInChildren<T>(); }
 
 		public GUITexture guiTexture { get { return GetComponent<GUITexture>(); } }

@@ -86,7 +86,7 @@ public class Canibal_II : MonoBehaviour
       {
          if (can_trow) trow = true;
       }                                                             
-      anim = (Animator)GetComponent(typeof(Animator));
+      anim = GetComponent<Animator>();
       agent       =    GetComponent <NavMeshAgent>();
       target      =    GameObject.FindGameObjectWithTag("Player");                 // выстявляем цель
       ragdoll_colliders = gameObject.GetComponentsInChildren<Rigidbody>();
@@ -399,10 +399,10 @@ public class Canibal_II : MonoBehaviour
    {
       if (!wait_player)
       {
-         yield return new WaitForSeconds(UnityEngine.Random.Range((float)1, (float)5));  //... Случайное время                                                                
+         yield return new WaitForSeconds(UnityEngine.Random.Range(1f, 5f));  //... Случайное время                                                                
          if (!dead)                                                                      // Если не мертв
          {
-            anim.SetFloat("runs", (float)UnityEngine.Random.Range(0, 5));                // устанавливаем случайную анимацию бега из 5 возможных
+            anim.SetFloat("runs", UnityEngine.Random.Range(0, 5));                // устанавливаем случайную анимацию бега из 5 возможных
             run = true;
             audio.PlayOneShot(skream_sounds[UnityEngine.Random.Range(0, skream_sounds.Length)]); // вопим
             StartCoroutine("SetDost");                                                   // запускаем корутину запоминания последней точки где игрок
@@ -422,7 +422,7 @@ public class Canibal_II : MonoBehaviour
                   print ("I AM SEE YOU");
                   if (!dead)                                                                      // Если не мертв
                   {
-                     anim.SetFloat("runs", (float)UnityEngine.Random.Range(0, 5));                // устанавливаем случайную анимацию бега из 5 возможных
+                     anim.SetFloat("runs", UnityEngine.Random.Range(0, 5));                // устанавливаем случайную анимацию бега из 5 возможных
                      run = true;
                      audio.PlayOneShot(skream_sounds[UnityEngine.Random.Range(0, skream_sounds.Length)]); // вопим
                      StartCoroutine("SetDost");                                                   // запускаем корутину запоминания последней точки где игрок

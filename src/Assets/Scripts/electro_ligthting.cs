@@ -24,7 +24,7 @@ public class electro_ligthting : MonoBehaviour {
 			pos = new Vector3 (transform.position.x + Random.Range (-delta, delta), transform.position.y + Random.Range (-NodeLengthDelta, NodeLengthDelta), transform.position.z);
 			
 			for (int i=0; i<size; i++) {
-				((LineRenderer)gameObject.GetComponent (typeof(LineRenderer))).SetPosition (i, pos);
+				GetComponent<LineRenderer>().SetPosition (i, pos);
 				pos.x += Random.Range (-delta, delta);
 				pos.y = transform.position.y - (i * NodeLength) + Random.Range (-NodeLengthDelta, NodeLengthDelta);
 			}

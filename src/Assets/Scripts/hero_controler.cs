@@ -84,7 +84,7 @@ public class hero_controler : MonoBehaviour {
 		if(PlayerPrefs.HasKey("tupe_control"))
 			tupe_control = PlayerPrefs.GetString("tupe_control");
 		GUI_Obj = GameObject.FindGameObjectWithTag("GUI").transform;
-		move_joy_new = GUI_Obj.Find("Controllers").GetComponentInChildren(typeof(UMJDemo_Joystick)) as UMJDemo_Joystick;
+		move_joy_new = GUI_Obj.Find("Controllers").GetComponentInChildren<UMJDemo_Joystick>();
 		reload_button = GUI_Obj.Find("Reload_button").guiTexture;
 		shoot_button = GUI_Obj.Find("shoot_button").guiTexture;
 		if(tupe_control == "auto") shoot_button.gameObject.SetActive(false);
@@ -95,7 +95,7 @@ public class hero_controler : MonoBehaviour {
 		godmode_button = GUI_Obj.Find("god_gui").guiTexture;
 		killall_button = GUI_Obj.Find("killall_gui").guiTexture;
 		speedrotation_norm = speedrotation;
-		anim = GetComponent(typeof(Animator)) as Animator;
+		anim = GetComponent<Animator>();
 		camera_privot = transform.Find("camera_privot");
 		camera_zoom = transform.FindChild("camera_privot/camera_zoom");
 		health_bar = transform.FindChild("camera_privot/Main Camera/health_bar");
@@ -194,7 +194,7 @@ public class hero_controler : MonoBehaviour {
 				if(cur_weapon != null) cur_weapon.SetActive(false);
 				equp_weapons[i].SetActive(true);
 				cur_weapon = equp_weapons[i];
-					weapon_c = (cur_weapon.GetComponentInChildren(typeof(weapon)) as weapon).weapon_class;
+					weapon_c = cur_weapon.GetComponentInChildren<weapon>().weapon_class;
 					if(weapon_c == "handgun") {
 						anim.SetBool("shootgun",false); 
 						anim.SetBool("rifle",false);
@@ -348,7 +348,7 @@ public class hero_controler : MonoBehaviour {
 		for(var i=0;i < equp_weapons.Length;i++){
 			if(equp_weapons[i] != null){
 				equp_weapons[i] = Instantiate(equp_weapons[i],weapon_position.position,weapon_position.rotation) as GameObject;
-				weapons_gui[i].texture = (equp_weapons[i].GetComponentInChildren(typeof(weapon)) as weapon).weapon_gui;
+				weapons_gui[i].texture = equp_weapons[i].GetComponentInChildren<weapon>().weapon_gui;
 				equp_weapons[i].transform.parent = weapon_position;
 				equp_weapons[i].SetActive(false);
 			} else {
@@ -357,7 +357,7 @@ public class hero_controler : MonoBehaviour {
 		}
 		equp_weapons[startweapon].SetActive(true);
 		cur_weapon = equp_weapons[startweapon];
-		weapon_c = (equp_weapons[startweapon].GetComponentInChildren(typeof(weapon)) as weapon).weapon_class;
+		weapon_c = equp_weapons[startweapon].GetComponentInChildren<weapon>().weapon_class;
 		if(weapon_c == "handgun") {
 						anim.SetBool("shootgun",false); 
 						anim.SetBool("rifle",false);

@@ -88,9 +88,9 @@ public class Canibal_II_Runer : MonoBehaviour
 	public void Awake ()
 	{
 		if (UnityEngine.Random.Range(0, 10) < 2 && can_trow) trow = true;
-		anim = (Animator) GetComponent(typeof(Animator));
-		agent = ((NavMeshAgent) GetComponent(typeof(NavMeshAgent)));
-		target = (GameObject.FindGameObjectWithTag("Point_Runer"));
+		anim = GetComponent<Animator>();
+		agent = GetComponent<NavMeshAgent>();
+		target = GameObject.FindGameObjectWithTag("Point_Runer");
 		ragdoll_colliders = gameObject.GetComponentsInChildren<Rigidbody>();
 		gamemanager = GameObject.FindGameObjectWithTag("manager");
 		hirt1_anim = Animator.StringToHash("hirts.Hirts");
@@ -125,7 +125,7 @@ public class Canibal_II_Runer : MonoBehaviour
 						if (find_new_target)
 						{
 							find_new_target = false;
-							target = (GameObject.FindGameObjectWithTag("Player"));
+							target = GameObject.FindGameObjectWithTag("Player");
 						}
 						print(Vector3.Distance(target.transform.position, transform.position));
 						if (Vector3.Distance(target.transform.position, transform.position) < 150)
@@ -292,7 +292,7 @@ public class Canibal_II_Runer : MonoBehaviour
 	public virtual IEnumerator wait ()
 	{
 		yield return new WaitForSeconds(1.5f);
-		anim.SetFloat("runs", (float) UnityEngine.Random.Range(0, 5));
+		anim.SetFloat("runs", UnityEngine.Random.Range(0, 5));
 		if (!(dead))
 		{
 			run = true;

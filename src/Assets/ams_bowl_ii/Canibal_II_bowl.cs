@@ -10,7 +10,7 @@ public class Canibal_II_bowl : MonoBehaviour
 	{
 	}
 
-	public bool pause = new bool();
+	public bool pause;
 
 	public bool wait_player;
 
@@ -100,9 +100,9 @@ public class Canibal_II_bowl : MonoBehaviour
 
 	public void Awake ()
 	{
-		anim = (Animator) GetComponent(typeof(Animator));
-		agent = ((NavMeshAgent) GetComponent(typeof(NavMeshAgent)));
-		target = (GameObject.FindGameObjectWithTag("Player"));
+		anim = GetComponent<Animator>();
+		agent = GetComponent<NavMeshAgent>();
+		target = GameObject.FindGameObjectWithTag("Player");
 		ragdoll_colliders = gameObject.GetComponentsInChildren<Rigidbody>();
 		gamemanager = GameObject.FindGameObjectWithTag("manager");
 		print(Vector3.Distance(target.transform.position, transform.position));
@@ -218,7 +218,7 @@ public class Canibal_II_bowl : MonoBehaviour
 			Color temp_col_0 = GUI.color;
 			temp_col_0.a = alpha;
 			GUI.color = temp_col_0;
-			GUIUtility.RotateAroundPivot(angle_to, new Vector2((float) (Screen.width / 2), (float) (Screen.height / 2)));
+			GUIUtility.RotateAroundPivot(angle_to, new Vector2(Screen.width / 2, Screen.height / 2));
 			GUI.DrawTexture(new Rect(Screen.width / 2 - 50, Screen.height / 2, 100, 100), enemy_ind, ScaleMode.ScaleToFit, true, 0);
 		}
 	}
@@ -228,7 +228,7 @@ public class Canibal_II_bowl : MonoBehaviour
 		if (!(infire))
 		{
 			audio.PlayOneShot(fire_scream);
-			temp_fire = ((GameObject) Instantiate(fire_particles, transform.position, Quaternion.identity));
+			temp_fire = (GameObject) Instantiate(fire_particles, transform.position, Quaternion.identity);
 			temp_fire.transform.parent = transform;
 			infire = true;
 			spawm_points = GameObject.FindGameObjectsWithTag("spawm_point");
@@ -297,7 +297,7 @@ public class Canibal_II_bowl : MonoBehaviour
 		{
 			if (!(dead))
 			{
-				anim.SetFloat("runs", (float) UnityEngine.Random.Range(0, 5));
+				anim.SetFloat("runs", UnityEngine.Random.Range(0, 5));
 				yield return new WaitForSeconds(UnityEngine.Random.Range(1f, 5f));
 				run = true;
 				audio.PlayOneShot(skream_sounds[UnityEngine.Random.Range(0, skream_sounds.Length)]);
@@ -311,7 +311,7 @@ public class Canibal_II_bowl : MonoBehaviour
 				if (rayhit.collider != null && rayhit.collider.gameObject.tag == "Player")
 				{
 					print("I AM SEE YOU");
-					anim.SetFloat("runs", (float) UnityEngine.Random.Range(0, 5));
+					anim.SetFloat("runs", UnityEngine.Random.Range(0, 5));
 					if (!(dead))
 					{
 						run = true;

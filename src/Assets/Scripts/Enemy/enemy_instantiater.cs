@@ -83,7 +83,7 @@ public class enemy_instantiater : MonoBehaviour {
 			
 				if (hit.collider == null || hit.collider.gameObject.tag != "Player")
 				{
-					temp_obj=(GameObject)Instantiate (enemy_prefab[Random.Range (0, enemy_index)], spawm_points[random_point].transform.position, Quaternion.identity) as GameObject;
+					temp_obj=(GameObject)Instantiate (enemy_prefab[Random.Range (0, enemy_index)], spawm_points[random_point].transform.position, Quaternion.identity);
 	                 
 	                 if(trow_level) temp_obj.SendMessage("OnlyTrow",points_for_trow[random_point],SendMessageOptions.DontRequireReceiver);
 	        			

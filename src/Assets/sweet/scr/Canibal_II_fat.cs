@@ -68,7 +68,7 @@ public class Canibal_II_fat : MonoBehaviour {
 	
 	public void  Awake (){
 					
-				anim =  (Animator)GetComponent(typeof(Animator));//вставить аниматор//
+				anim =  GetComponent<Animator>();//вставить аниматор//
 				agent = GetComponent<NavMeshAgent>();//вставить агента//
 				target = GameObject.FindGameObjectWithTag("Player");//найти игрока//
 				ragdoll_colliders = gameObject.GetComponentsInChildren<Rigidbody>();//найти компоненты рэгдолла//

@@ -207,7 +207,7 @@ public class menu_map : MonoBehaviour
 		PlayerPrefs . SetInt ("weapon"+ (0). ToString () , 1);
 		have_weapons [0] = 1;
 		
-		for ( int e = 0; e < ((System.Array)episodes). Length; e++) {
+		for ( int e = 0; e < episodes. Length; e++) {
 			if (e == cur_episode) {
 				cam . transform.position = new Vector3 (episodes [e]. transform.position . x, cam . transform.position . y, cam . transform.position . z);
 				cam . transform.position = new Vector3 (cam . transform.position . x, cam . transform.position . y, episodes [e]. transform.position . z);
@@ -232,7 +232,7 @@ public class menu_map : MonoBehaviour
 		missions = cur_episode_obj . GetComponentsInChildren <Rigidbody> ();
 		
 		
-		for ( int e  = 0; e < ((System.Array)episodes). Length; e++) {
+		for ( int e  = 0; e < episodes. Length; e++) {
 			if ( episodes [e] == cur_episode_obj)  {
 				if ( e < cur_episode )  {
 					print ("IF e<cur_episode");
@@ -252,10 +252,10 @@ public class menu_map : MonoBehaviour
 		StartCoroutine ("PickEpisode");
 		
 		
-		for ( int w = 0; w < ((System.Array)weapons). Length; w++) {
-			if (PlayerPrefs . GetInt ("Weapon_slot_1") == w) ((gamemanager)manager . GetComponentInChildren ( typeof ( gamemanager ) )). weapon_equpe [0] = weapons [w];
-			if (PlayerPrefs . GetInt ("Weapon_slot_2") == w) ((gamemanager)manager . GetComponentInChildren ( typeof ( gamemanager ) )). weapon_equpe [1] = weapons [w];
-			if (PlayerPrefs . GetInt ("Weapon_slot_3") == w) ((gamemanager)manager . GetComponentInChildren ( typeof ( gamemanager ) )). weapon_equpe [2] = weapons [w];
+		for ( int w = 0; w < weapons. Length; w++) {
+			if (PlayerPrefs . GetInt ("Weapon_slot_1") == w) manager . GetComponentInChildren <gamemanager> (). weapon_equpe [0] = weapons [w];
+			if (PlayerPrefs . GetInt ("Weapon_slot_2") == w) manager . GetComponentInChildren <gamemanager> (). weapon_equpe [1] = weapons [w];
+			if (PlayerPrefs . GetInt ("Weapon_slot_3") == w) manager . GetComponentInChildren <gamemanager> (). weapon_equpe [2] = weapons [w];
 		}
 	}
 	
@@ -340,13 +340,13 @@ public class menu_map : MonoBehaviour
 			
 			if (shop_state == "weapons") {
 				
-				for ( int w = 0; w < ((System.Array)weapons_guis). Length; w++) {
+				for ( int w = 0; w < weapons_guis. Length; w++) {
 					
 					if ( !(weapons_guis [w]. transform.position . x <= -0.5f) ) {
 						if ( !(weapons_guis [w]. transform.position . x >= 0.5f) ) {
 							
-							((GUICorrection)weapons_guis [w]. GetComponent ( typeof ( GUICorrection ) )). xs = 3.5f + (0.5f - Mathf.Abs ((weapons_guis [w]. gameObject . transform.position.x))) * 3;
-							((GUICorrection)weapons_guis [w]. GetComponent ( typeof ( GUICorrection ) )). ys = 3.5f + (0.5f - Mathf.Abs ((weapons_guis [w]. gameObject . transform.position.x))) * 3;
+							weapons_guis [w]. GetComponent <GUICorrection> (). xs = 3.5f + (0.5f - Mathf.Abs ((weapons_guis [w]. gameObject . transform.position.x))) * 3;
+							weapons_guis [w]. GetComponent <GUICorrection> (). ys = 3.5f + (0.5f - Mathf.Abs ((weapons_guis [w]. gameObject . transform.position.x))) * 3;
 						}
 					}
 					
@@ -440,13 +440,13 @@ public class menu_map : MonoBehaviour
 			
 			if (shop_state == "percs") {
 				
-				for ( int w = 0; w < ((System.Array)percs). Length; w++) {
+				for ( int w = 0; w < percs. Length; w++) {
 					
 					if ( !(percs_guis [w]. transform.position . x <= -0.5f) ) {
 						if ( !(percs_guis [w]. transform.position . x >= 0.5f) ) {
 							
-							((GUICorrection)percs_guis [w]. GetComponent ( typeof ( GUICorrection ) )). xs = 3.5f + (0.5f - Mathf.Abs ((percs_guis [w]. gameObject . transform.position.x))) * 3;
-							((GUICorrection)percs_guis [w]. GetComponent ( typeof ( GUICorrection ) )). ys = 3.5f + (0.5f - Mathf.Abs ((percs_guis [w]. gameObject . transform.position.x))) * 3;
+							percs_guis [w]. GetComponent <GUICorrection> (). xs = 3.5f + (0.5f - Mathf.Abs ((percs_guis [w]. gameObject . transform.position.x))) * 3;
+							percs_guis [w]. GetComponent <GUICorrection> (). ys = 3.5f + (0.5f - Mathf.Abs ((percs_guis [w]. gameObject . transform.position.x))) * 3;
 						}
 					}
 					
@@ -523,19 +523,19 @@ public class menu_map : MonoBehaviour
 				foreach (Touch touch  in  Input . touches) {
 					
 					if ( weapon_slot_1. HitTest (touch.position) && touch.phase == TouchPhase.Began) {
-						((gamemanager)manager . GetComponentInChildren ( typeof ( gamemanager ) )). weapon_equpe [0] = temp_weapon; 
+						manager . GetComponentInChildren <gamemanager> (). weapon_equpe [0] = temp_weapon; 
 						PlayerPrefs . SetInt ("Weapon_slot_1" , temp_weapon_index);
 						weapon_slot_window . gameObject . SetActive ( false );
 						shop_state = "weapons";
 					}
 					if ( weapon_slot_2. HitTest (touch.position) && touch.phase == TouchPhase.Began) {
-						((gamemanager)manager . GetComponentInChildren ( typeof ( gamemanager ) )). weapon_equpe [1] = temp_weapon;
+						manager . GetComponentInChildren <gamemanager> (). weapon_equpe [1] = temp_weapon;
 						PlayerPrefs . SetInt ("Weapon_slot_2" , temp_weapon_index);
 						weapon_slot_window . gameObject . SetActive ( false );
 						shop_state = "weapons";
 					}
 					if ( weapon_slot_3. HitTest (touch.position) && touch.phase == TouchPhase.Began) {
-						((gamemanager)manager . GetComponentInChildren ( typeof ( gamemanager ) )). weapon_equpe [2] = temp_weapon; 
+						manager . GetComponentInChildren <gamemanager> (). weapon_equpe [2] = temp_weapon; 
 						PlayerPrefs . SetInt ("Weapon_slot_3" , temp_weapon_index);
 						weapon_slot_window . gameObject . SetActive ( false );
 						shop_state = "weapons";
@@ -635,7 +635,7 @@ public class menu_map : MonoBehaviour
 							missions = cur_episode_obj . GetComponentsInChildren <Rigidbody> ();
 						
 						if ( cur_episode_obj . tag == "episode" ) {
-							for ( int e  = 0; e < ((System.Array)episodes). Length; e++) {
+							for ( int e  = 0; e < episodes. Length; e++) {
 								print (cur_episode);
 								print (e);
 								print (episodes [0]);
@@ -723,15 +723,15 @@ public class menu_map : MonoBehaviour
 		if (!shop_open) {
 			shop_open = true;
 			// instantiate all  weapons
-			for ( int w = 0; w < ((System.Array)weapons). Length; w++) {
+			for ( int w = 0; w < weapons. Length; w++) {
 				
 				max_pos_x -= 0.272727f;
 				
 				temp_weapon_gui = (GameObject)Instantiate ( weapon_gui_prefab , new Vector3 (0 + 0.3f * w, 0, 1), Quaternion . identity  );
 				temp_weapon_obj = (GameObject)Instantiate ( weapons [w] , new Vector3 (100f, 100f, 200f), Quaternion . identity  );
-				temp_weapon_gui . guiTexture.texture = ((weapon)temp_weapon_obj . GetComponentInChildren ( typeof ( weapon ) )). weapon_ico;
-				weapons_costs [w] = (int)((weapon)temp_weapon_obj . GetComponentInChildren ( typeof ( weapon ) )). weapon_cost;
-				weapons_for_gold [w] = ((weapon)temp_weapon_obj . GetComponentInChildren ( typeof ( weapon ) )). weapon_for_gold;
+				temp_weapon_gui . guiTexture.texture = temp_weapon_obj . GetComponentInChildren <weapon> (). weapon_ico;
+				weapons_costs [w] = (int)temp_weapon_obj . GetComponentInChildren <weapon> (). weapon_cost;
+				weapons_for_gold [w] = temp_weapon_obj . GetComponentInChildren <weapon> (). weapon_for_gold;
 				have_weapons [w] = PlayerPrefs . GetInt ("weapon"+(w).ToString ());
 				Destroy (temp_weapon_obj);
 				weapons_guis [w] = temp_weapon_gui;
@@ -740,12 +740,12 @@ public class menu_map : MonoBehaviour
 			}
 			
 			// instantiate all  percs
-			for ( int p = 0; p < ((System.Array)percs). Length; p++) {
+			for ( int p = 0; p < percs. Length; p++) {
 				
 				temp_perc = (GameObject)Instantiate ( percs [p] , new Vector3 (0 + 0.3f * p, 0, 1), Quaternion . identity  );
 				percs_guis [p] = temp_perc;
 				temp_perc . transform.parent = percs_root;
-				percs_sum [p] = (GUIText)temp_perc . GetComponentInChildren ( typeof ( GUIText ) );
+				percs_sum [p] = temp_perc . GetComponentInChildren <GUIText> ();
 				have_percs [p] = PlayerPrefs . GetInt ("perc"+(p).ToString ());
 				percs_sum [p]. text = have_percs [p]. ToString ();
 				
@@ -853,7 +853,7 @@ public class menu_map : MonoBehaviour
 	public virtual void EpisodeInProgress ( GameObject ep )
 		{
 		print ("Episode In Progress");
-		for ( int m = 0; m < ((System.Array)missions). Length; m++) {
+		for ( int m = 0; m < missions. Length; m++) {
 			if ( m < cur_mission )  missions [m]. SendMessage ("Open" , SendMessageOptions.DontRequireReceiver);
 			if ( m == cur_mission )  {
 				print ("Mission In Progress");

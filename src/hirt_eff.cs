@@ -12,16 +12,14 @@ public class hirt_eff : MonoBehaviour {
 		if(guiTexture.color.a > 0) {
 			if(!audio.isPlaying) audio.Play ();
 			for(int i = 0; i < 20; i++){
-				var a = guiTexture.color.a + .01f;
 				var col = guiTexture.color;
-				col.a = a;
+				col.a += .01f;
 				guiTexture.color = col;
 				yield return new WaitForSeconds(0.025f);
 			}
 			for(int i = 0; i < 20; i++){
-				var d = guiTexture.color.a - .01f;
 				var col2 = guiTexture.color;
-				col2.a = d;
+				col2.a -= .01f;
 				guiTexture.color = col2;
 				yield return new WaitForSeconds(0.025f);
 			}

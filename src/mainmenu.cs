@@ -79,16 +79,14 @@ public class mainmenu : MonoBehaviour {
 	public virtual IEnumerator EnterFade () {
 		while(true){
 		for(int i = 0; i < 100; i++){
-				var a = enter.color.a - .01f;
 				var col = enter.color;
-				col.a = a;
+				col.a -= .01f;
 				enter.color = col;
 				yield return new WaitForSeconds(0.005f);
 			}
 		for(int i = 0; i < 100; i++){
-				var d = enter.color.a + .01f;
 				var col2 = enter.color;
-				col2.a = d;
+				col2.a += .01f;
 				enter.color = col2;
 				yield return new WaitForSeconds(0.005f);
 			}
@@ -98,9 +96,8 @@ public class mainmenu : MonoBehaviour {
 		fade_effect.gameObject.SetActive(true);
 		
 		for(int i = 0; i < 100; i++){
-				var a = fade_effect.color.a + .01f;
 				var col = fade_effect.color;
-				col.a = a;
+				col.a += .01f;
 				fade_effect.color = col;
 				yield return new WaitForSeconds(0.005f);
 			}
@@ -112,18 +109,16 @@ public class mainmenu : MonoBehaviour {
 	public virtual IEnumerator Fade () {
 		fade_effect.gameObject.SetActive(true);
 		for(var i = 0; i < 100; i++){
-			var a = fade_effect.color.a + .01f;
 			var col = fade_effect.color;
-			col.a = a;
+			col.a += .01f;
 			fade_effect.color = col;
 			yield return new WaitForSeconds(0.005f);
 		}
 		start.gameObject.SetActive(false);
 		levels.gameObject.SetActive(true);
 		for(var i = 0; i < 100; i++){
-			var d = fade_effect.color.a - .01f;
 			var col2 = fade_effect.color;
-			col2.a = d;
+			col2.a -= .01f;
 			fade_effect.color = col2;
 			yield return new WaitForSeconds(0.005f);
 		}

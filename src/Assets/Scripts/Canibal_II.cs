@@ -235,10 +235,10 @@ public class Canibal_II : MonoBehaviour
    {
       if (am_is_here && !dead && !pause)
       {
-         float ind_  = 1.6666668E-2F*(60 - dist + 10);
-         Color _color_        =     GUI.color;
-         _color_.a            =     ind_;
-         GUI.color            =     _color_;
+         float alpha = 1f / 60 * (60 - dist + 10);
+         Color color          =     GUI.color;
+         color.a              =     alpha;
+         GUI.color            =     color;
 
          GUIUtility.RotateAroundPivot(angle_to, new Vector2(Screen.width/2,Screen.height/2));
 

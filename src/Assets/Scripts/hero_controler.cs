@@ -303,24 +303,20 @@ public class hero_controler : MonoBehaviour {
 			}
 			move_rotation = Vector3.SmoothDamp(new Vector3(move_rotation.x,move_rotation.y,0),temp_rot_vactor,ref curspeed,speedrotation);
 			rigidbody.MoveRotation(Quaternion.Euler(new Vector3 (0, move_rotation.x, 0)));
-			float temp;
-			temp = move_rotation.y;
-			var temp_Vector3 = camera_privot.eulerAngles;
-			temp_Vector3.x = temp;
-			camera_privot.eulerAngles = temp_Vector3;
+			var angles = camera_privot.eulerAngles;
+			angles.x = move_rotation.y;
+			camera_privot.eulerAngles = angles;
 			if(camera_privot.eulerAngles.x < 320 && camera_privot.eulerAngles.x > 180){
-				temp = 320;
-				temp_Vector3 = camera_privot.eulerAngles;
-				temp_Vector3.x = temp;
-				camera_privot.eulerAngles = temp_Vector3;
+				angles = camera_privot.eulerAngles;
+				angles.x = 320;
+				camera_privot.eulerAngles = angles;
 				move_rotation.y = 320;
 				temp_rot_vactor.y = 320;
 			}
 			if(camera_privot.eulerAngles.x > 15 && camera_privot.eulerAngles.x < 180){
-				temp = 15;
-				temp_Vector3 = camera_privot.eulerAngles;
-				temp_Vector3.x = temp;
-				camera_privot.eulerAngles = temp_Vector3;
+				angles = camera_privot.eulerAngles;
+				angles.x = 15;
+				camera_privot.eulerAngles = angles;
 				move_rotation.y = 15;
 				temp_rot_vactor.y = 15;
 			}

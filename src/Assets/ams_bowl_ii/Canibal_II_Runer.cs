@@ -320,12 +320,12 @@ public class Canibal_II_Runer : MonoBehaviour
 		if (!(dead))
 		{
 			dead = true;
-			UnityEngine.Object.Destroy(anim);
-			UnityEngine.Object.Destroy(agent);
+			Destroy(anim);
+			Destroy(agent);
 			ragdoll_forse_dir = transform.position - target.transform.position;
-			foreach (Collider temp_obj_2 in hit_colliders)
+			foreach (Collider elem_col in hit_colliders)
 {
-				UnityEngine.Object.Destroy(temp_obj_2);
+				Destroy(elem_col);
 			}
 			if (headshoot)
 			{
@@ -337,10 +337,10 @@ public class Canibal_II_Runer : MonoBehaviour
 				gamemanager.SendMessage("IamHere", transform.position, SendMessageOptions.DontRequireReceiver);
 				audio.PlayOneShot(die_sounds[UnityEngine.Random.Range(0, die_sounds.Length)]);
 			}
-			foreach (Rigidbody temp_obj_3 in ragdoll_colliders)
+			foreach (Rigidbody elem in ragdoll_colliders)
 {
-				temp_obj_3.isKinematic = false;
-				temp_obj_3.collider.isTrigger = false;
+				elem.isKinematic = false;
+				elem.collider.isTrigger = false;
 			}
 			if (index_anim == 0) ragdoll_colliders[9].AddForce(ragdoll_forse_dir.normalized * weapon_force, ForceMode.Impulse);
 			if (index_anim == 1) ragdoll_colliders[6].AddForce(ragdoll_forse_dir.normalized * weapon_force, ForceMode.Impulse);
@@ -351,12 +351,12 @@ public class Canibal_II_Runer : MonoBehaviour
 			transform.parent.gameObject.SendMessage("IamDead", SendMessageOptions.DontRequireReceiver);
 			print("TTTTTTTTTTTTTTREEEEEEEEEEEEEEESSSSSSSSSSSSSSSSSSSTTTTTTTTTTTTTTTTTTT");
 			yield return new WaitForSeconds(5);
-			foreach (Rigidbody temp_obj_4 in ragdoll_colliders)
+			foreach (Rigidbody elem in ragdoll_colliders)
 {
-				UnityEngine.Object.Destroy(temp_obj_4.collider);
+				Destroy(elem.collider);
 			}
 			yield return new WaitForSeconds(1);
-			UnityEngine.Object.Destroy(gameObject);
+			Destroy(gameObject);
 		}
 	}
 }

@@ -128,7 +128,7 @@ public class Canibal_II_bowl : MonoBehaviour
 			dist = Vector3.Distance(target.transform.position, trans_pos);
 			if (dist < 60)
 			{
-				angle_to = Mathf.Atan2(Vector3.Dot(Vector3.up, Vector3.Cross(target.transform.TransformDirection(Vector3.forward), rel_dir.normalized)), Vector3.Dot(target.transform.TransformDirection(Vector3.forward), rel_dir.normalized)) * 57.29578f;
+				angle_to = Mathf.Atan2(Vector3.Dot(Vector3.up, Vector3.Cross(target.transform.TransformDirection(Vector3.forward), rel_dir.normalized)), Vector3.Dot(target.transform.TransformDirection(Vector3.forward), rel_dir.normalized)) * Mathf.Rad2Deg;
 				print(rel_dir);
 				print(angle_to);
 				if (!(angle_to >= 90) && !(angle_to <= -90)) am_is_here = true;
@@ -214,10 +214,10 @@ public class Canibal_II_bowl : MonoBehaviour
 	{
 		if (am_is_here && !(dead) && !(pause))
 		{
-			float alpha = 0.016666668f * (60 - dist + 10);
-			Color temp_col_0 = GUI.color;
-			temp_col_0.a = alpha;
-			GUI.color = temp_col_0;
+			float alpha = 1f / 60 * (60 - dist + 10);
+			Color color = GUI.color;
+			color.a = alpha;
+			GUI.color = color;
 			GUIUtility.RotateAroundPivot(angle_to, new Vector2(Screen.width / 2, Screen.height / 2));
 			GUI.DrawTexture(new Rect(Screen.width / 2 - 50, Screen.height / 2, 100, 100), enemy_ind, ScaleMode.ScaleToFit, true, 0);
 		}
@@ -345,12 +345,12 @@ public class Canibal_II_bowl : MonoBehaviour
 		if (!(dead))
 		{
 			dead = true;
-			UnityEngine.Object.Destroy(anim);
-			UnityEngine.Object.Destroy(agent);
+			Destroy(anim);
+			Destroy(agent);
 			ragdoll_forse_dir = transform.position - target.transform.position;
-			foreach (Collider temp_obj_2 in hit_colliders)
+			foreach (Collider elem_col in hit_colliders)
 {
-				UnityEngine.Object.Destroy(temp_obj_2);
+				Destroy(elem_col);
 			}
 			if (headshoot)
 			{
@@ -362,10 +362,10 @@ public class Canibal_II_bowl : MonoBehaviour
 				gamemanager.SendMessage("IamHere", transform.position, SendMessageOptions.DontRequireReceiver);
 				audio.PlayOneShot(die_sounds[UnityEngine.Random.Range(0, die_sounds.Length)]);
 			}
-			foreach (Rigidbody temp_obj_3 in ragdoll_colliders)
+			foreach (Rigidbody elem in ragdoll_colliders)
 {
-				temp_obj_3.isKinematic = false;
-				temp_obj_3.collider.isTrigger = false;
+				elem.isKinematic = false;
+				elem.collider.isTrigger = false;
 			}
 			if (index_anim == 0) ragdoll_colliders[9].AddForce(ragdoll_forse_dir.normalized * weapon_force, ForceMode.Impulse);
 			if (index_anim == 1) ragdoll_colliders[6].AddForce(ragdoll_forse_dir.normalized * weapon_force, ForceMode.Impulse);
@@ -374,12 +374,12 @@ public class Canibal_II_bowl : MonoBehaviour
 			if (index_anim == 4) ragdoll_colliders[6].AddForce(ragdoll_forse_dir.normalized * weapon_force, ForceMode.Impulse);
 			if (index_anim == 5) ragdoll_colliders[8].AddForce(ragdoll_forse_dir.normalized * weapon_force, ForceMode.Impulse);
 			yield return new WaitForSeconds(5);
-			foreach (Rigidbody temp_obj_4 in ragdoll_colliders)
+			foreach (Rigidbody elem in ragdoll_colliders)
 {
-				UnityEngine.Object.Destroy(temp_obj_4.collider);
+				Destroy(elem.collider);
 			}
 			yield return new WaitForSeconds(1);
-			UnityEngine.Object.Destroy(gameObject);
+			Destroy(gameObject);
 		}
 	}
 }

@@ -570,8 +570,7 @@ public class gamemanager : MonoBehaviour
 	
 	public void Set_Play()
 	{
-		GameObject[] enemys = null;
-		enemys = GameObject.FindGameObjectsWithTag("enemy_man");
+		GameObject[] enemys = GameObject.FindGameObjectsWithTag("enemy_man");
 		foreach (GameObject enemy in enemys)
 		{
 			print(enemy.name);
@@ -583,8 +582,7 @@ public class gamemanager : MonoBehaviour
 	
 	public void Set_Pause()
 	{
-		GameObject[] enemys = null;
-		enemys = GameObject.FindGameObjectsWithTag("enemy_man");
+		GameObject[] enemys = GameObject.FindGameObjectsWithTag("enemy_man");
 		foreach (GameObject enemy in enemys)
 		{
 			print(enemy.name);

@@ -204,7 +204,7 @@ public class menu_map : MonoBehaviour
 		if ( PlayerPrefs . HasKey ("Episode") )  cur_episode = PlayerPrefs . GetInt ("Episode"); else cur_episode = 0;
 		if ( PlayerPrefs . HasKey ("Mission") )  cur_mission = PlayerPrefs . GetInt ("Mission"); else cur_mission = 0;
 		
-		PlayerPrefs . SetInt ("weapon"+ (0). ToString () , 1);
+		PlayerPrefs . SetInt ("weapon0" , 1);
 		have_weapons [0] = 1;
 		
 		for ( int e = 0; e < episodes. Length; e++) {
